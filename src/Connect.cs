@@ -407,7 +407,7 @@ namespace com.ibm.wbimonitor.addin.excel
         }
         public void doRefreshKPIs(IRibbonControl control)
         {
-
+            refreshKPIs(control);
         }
       
         public void doHelp(IRibbonControl control)

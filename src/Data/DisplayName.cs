@@ -1,7 +1,6 @@
 using System;
 
 using System.Runtime.Serialization;
-using com.ibm.wbimonitor.addin.excel.DataGripAdapters;
 
 namespace com.ibm.wbimonitor.addin.excel.Data
 {

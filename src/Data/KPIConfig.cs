@@ -1,4 +1,3 @@
-using com.ibm.wbimonitor.addin.excel.DataGripAdapters;
 using System;
 using System.Collections.Generic;
 

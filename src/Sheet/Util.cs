@@ -6,7 +6,7 @@ using Excel = Microsoft.Office.Interop.Excel;
 using System.Globalization;
 using System.Threading;
 
-namespace com.ibm.wbimonitor.addin.excel.Sheet
+namespace com.ibm.wbimonitor.addin.excel.Util
 {
     public static class Util
     {
