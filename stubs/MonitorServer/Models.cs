@@ -29,7 +29,8 @@ namespace MonitorServer
                 i = 3;
             }
             string[] rest = seg.Skip(i).ToArray();
-            string route = string.Join("/", rest.Select((s, n) => n == 1 && rest[0] == "mcs" || n == 2 && rest[0] == "kpis" ? "*" : s));
+            string route = rest.Length == 3 && rest[0] == "mcs" ? "mcs/*/" + rest[2]
+                : rest.Length == 3 && rest[0] == "kpis" ? "kpis/" + rest[1] + "/*" : string.Join("/", rest);
             switch (route)
             {
                 case "mcs": return ContextsJson(model, version);

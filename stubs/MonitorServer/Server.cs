@@ -98,15 +98,12 @@ namespace MonitorServer
                 }
                 reply = Route(method.ToUpperInvariant(), path, req.QueryString, body, user);
             }
-            catch (ApiError e)
+            catch (Exception e)
             {
-                status = e.Status;
-                reply = new JObj { { "Error", e.Message }, { "Status Code", e.Status } };
-            }
-            catch (FormatException e)
-            {
-                status = 400;
-                reply = new JObj { { "Error", "Bad request: " + e.Message }, { "Status Code", 400 } };
+                // ApiError carries its status; a body or filter the server cannot read is a bad request.
+                status = e is ApiError ? ((ApiError)e).Status
+                    : e is FormatException || e is InvalidCastException || e is IndexOutOfRangeException ? 400 : 500;
+                reply = new JObj { { "Error", e is ApiError ? e.Message : (status == 400 ? "Bad request: " : "Server error: ") + e.Message }, { "Status Code", status } };
             }
             Console.WriteLine(req.HttpMethod + (method != req.HttpMethod ? "(" + method + ")" : "")
                 + " " + req.Url.PathAndQuery + " -> " + status);
