@@ -18,7 +18,8 @@ namespace MonitorServer
         object Models(string[] seg, NameValueCollection q, JObj body)
         {
             if (seg.Length == 0) return data.List("models").Cast<JObj>().Select(ModelJson).ToList();
-            JObj model = Find(data.List("models"), seg[0], "model");
+            JObj model = data.List("models").Cast<JObj>().FirstOrDefault(m => m.Str("id") == seg[0]);
+            if (model == null) throw new ApiError(404, "Model " + seg[0] + " not found");
             string version = null;
             int i = 1;
             if (seg.Length > 2 && seg[1] == "versions")
@@ -49,13 +50,6 @@ namespace MonitorServer
                     return KpiJson(model, version, kpi.Item1, kpi.Item2, q["locale"], true);
             }
             throw new ApiError(404, "No such resource below model " + model.Str("id"));
-        }
-
-        static JObj Find(List<object> list, string id, string what)
-        {
-            JObj o = list.Cast<JObj>().FirstOrDefault(x => x.Str("id") == id);
-            if (o == null) throw new ApiError(404, "The " + what + " " + id + " was not found");
-            return o;
         }
 
         // ---- models, contexts, metrics ----
