@@ -302,9 +302,8 @@ namespace com.ibm.wbimonitor.addin.excel.Data
                         results.Add(result);
                         s.Close();
                         // Only successful values advance the bar; a KPI that returned an error
-                        // leaves it unchanged. The post-increment writes the old count, so the bar
-                        // shows one step behind the number of results added so far.
-                        if (progressBar != null) progressBar.Value = startValue++;
+                        // leaves it unchanged. The bar shows the number of results added so far.
+                        if (progressBar != null) progressBar.Value = ++startValue;
                         if (Logger.isTrace()) Logger.Trace(Util.ToJsonString(result));
                     }
                 }
