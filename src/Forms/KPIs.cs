@@ -17,16 +17,16 @@ namespace com.ibm.wbimonitor.addin.excel.Forms
         private Label labelVersion;
         private Label labelTitle;
         private Label labelView;
-        private ComboBox comboModel;
-        private ComboBox comboVersion;
-        private ComboBox comboView;
-        private TextBox textTitle;
+        internal ComboBox comboModel;
+        internal ComboBox comboVersion;
+        internal ComboBox comboView;
+        internal TextBox textTitle;
         private GroupBox groupBox1;
         private TreeView treeAvailable;
-        private ListView listSelected;
+        internal ListView listSelected;
         private ColumnHeader columnName;
         private ColumnHeader columnView;
-        private CheckedListBox listColumns;
+        internal CheckedListBox listColumns;
         private Button buttonShow;
         private Button buttonShowAll;
         private Button buttonHide;
@@ -36,7 +36,7 @@ namespace com.ibm.wbimonitor.addin.excel.Forms
         private FlowLayoutPanel panelButtons;
         private Button buttonOK;
         private Button buttonCancel;
-        private ProgressBar progressBar1;
+        internal ProgressBar progressBar1;
         private ToolTip toolTip1;
 
         private KPIAccess kpiAccess;

@@ -46,14 +46,17 @@ namespace com.ibm.wbimonitor.addin.excel.Sheet
         }
 
         /// <summary>
-        /// True when the sheet already holds a table of this name.
+        /// True when a sheet of the workbook already holds a table of this name.
         /// </summary>
         public bool isNameBeingUsed(string name)
         {
-            foreach (ListObject lo in sheet.ListObjects)
+            foreach (Worksheet sheetW in workbook.Worksheets)
             {
-                if (name.Equals(lo.Name))
-                    return true;
+                foreach (ListObject lo in sheetW.ListObjects)
+                {
+                    if (name.Equals(lo.Name))
+                        return true;
+                }
             }
             return false;
         }
