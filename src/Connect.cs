@@ -171,9 +171,9 @@ namespace com.ibm.wbimonitor.addin.excel
                 else
                     knownCulture += ".";
 
-                // If the Help_filepath resource starts with a backslash, no separator is added
-                // after the directory name.
-                if (Resources.Help_filepath.StartsWith("\\"))
+                // If the directory name already ends with a backslash, no separator is added
+                // after it.
+                if (helpFilePath.EndsWith("\\"))
                 {
                     helpFilePath = helpFilePath + knownCulture + "mon_dash_help_xls_toc.chm";
                 }
@@ -421,7 +421,7 @@ namespace com.ibm.wbimonitor.addin.excel
             }
             else
             {
-                Forms.Util.messageShow(Resources.Help_not_found,
+                Forms.Util.messageShow(String.Format(Resources.Help_not_found, helpFilePath),
                                         Resources.MessageBox_ERROR, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
