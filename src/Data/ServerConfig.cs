@@ -114,9 +114,9 @@ namespace com.ibm.wbimonitor.addin.excel.Data
             set { username = value ?? ""; }
         }
 
-        public void loadFormats()
+        public void loadFormats(bool defaults = false)
         {
-            using (RegistryKey key = Registry.CurrentUser.OpenSubKey(KEY))
+            using (RegistryKey key = defaults ? null : Registry.CurrentUser.OpenSubKey(KEY))
             {
                 StringFormat = read(key, "StringFormat", "@");
                 BooleanFormat = read(key, "BooleanFormat", "General");
