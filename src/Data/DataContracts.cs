@@ -115,10 +115,11 @@ namespace com.ibm.wbimonitor.addin.excel.Data
     }
 
     /// <summary>
-    /// The time filter of the alerts view configuration.
+    /// The time filter of the alerts view configuration, on the alerts' creation time: the kinds
+    /// and periods of an instances time filter.
     /// </summary>
     [DataContract]
-    public class TimeFilter
+    public class TimeFilter : MetricTimeFilter
     {
     }
 

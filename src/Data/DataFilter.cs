@@ -133,18 +133,17 @@ namespace com.ibm.wbimonitor.addin.excel.Data
                                 result = alertValue.IndexOf(filterMatchingValue) == -1;
                                 break;
                             case (int)fieldOperators.like:
-                                // Only % is translated to a wildcard; other characters are used as
-                                // regex syntax, and the unanchored pattern matches anywhere, so
-                                // "ab%" also matches "xab1". An invalid pattern throws
-                                // ArgumentException.
-                                string s = filterMatchingValue.Replace("%", ".*");
+                                // % is the wildcard; other characters match themselves, and the
+                                // pattern must match the whole value, so "ab%" matches "ab1" but
+                                // not "xab1".
+                                string s = "^" + Regex.Escape(filterMatchingValue).Replace("%", ".*") + "$";
                                 Logger.Trace(" Like matching with:" + s);
                                 Regex r = new Regex(s);
                                 Match m = r.Match(alertValue);
                                 result = m.Success;
                                 break;
                             case (int)fieldOperators.notLike:
-                                string s1 = filterMatchingValue.Replace("%", ".*");
+                                string s1 = "^" + Regex.Escape(filterMatchingValue).Replace("%", ".*") + "$";
                                 Logger.Trace(" NOT Like matching with:" + s1);
                                 Regex r1 = new Regex(s1);
                                 Match m1 = r1.Match(alertValue);
