@@ -474,6 +474,22 @@ namespace com.ibm.wbimonitor.addin.excel.Sheet
             if (!refresh)
                 sheet.Activate(); // set focus on the sheet
 
+            // On update, the columns of the metrics taken off the table's list leave the table.
+            if (update && instances.userDeleteMetricNames != null)
+            {
+                foreach (Data.DisplayName metric in instances.userDeleteMetricNames)
+                {
+                    foreach (ListColumn column in table.ListColumns)
+                    {
+                        if (column.Name.Equals(metric.displayName))
+                        {
+                            column.Delete();
+                            break;
+                        }
+                    }
+                }
+            }
+
             // Row count is taken before rows are added, so the records array and the deletion pass
             // cover only rows that were already in the table.
             int previousListRows = table.ListRows.Count;
@@ -687,8 +703,8 @@ namespace com.ibm.wbimonitor.addin.excel.Sheet
 
                     // The next page is requested before the current one is written, so the server
                     // fetch overlaps the worksheet writes. With pageSize 100 and currentInstance
-                    // 1, a second page is only requested when maxInstances is over 101.
-                    if (currentInstance + pageSize < maxInstances)
+                    // 1, a second page is requested when maxInstances is 101 or more.
+                    if (currentInstance + pageSize <= maxInstances)
                     {
 
                         bw = new BackgroundWorker();
