@@ -399,9 +399,8 @@ namespace com.ibm.wbimonitor.addin.excel.Data
         internal static AlertViewConfig CreateFromJson(string s)
         {
             MemoryStream ms = new MemoryStream();
-            // ASCII encoding replaces every non-ASCII character with '?', so text such as accented
-            // names does not survive this overload.
-            byte[] data = System.Text.Encoding.ASCII.GetBytes(s);
+            // UTF-8, the encoding the serializer reads, so accented names survive this overload.
+            byte[] data = System.Text.Encoding.UTF8.GetBytes(s);
             ms.Write(data, 0, data.Length);
             ms.Position = 0;
             return CreateFromJson(ms);
@@ -418,9 +417,8 @@ namespace com.ibm.wbimonitor.addin.excel.Data
         internal static Alerts CreateAlertsFromJson(string s)
         {
             MemoryStream ms = new MemoryStream();
-            // Same ASCII-only conversion as CreateFromJson: characters outside ASCII become '?'
-            // before parsing.
-            byte[] data = System.Text.Encoding.ASCII.GetBytes(s);
+            // Same UTF-8 conversion as CreateFromJson.
+            byte[] data = System.Text.Encoding.UTF8.GetBytes(s);
             ms.Write(data, 0, data.Length);
             ms.Position = 0;
             return CreateAlertsFromJson(ms);

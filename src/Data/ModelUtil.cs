@@ -20,9 +20,9 @@ namespace com.ibm.wbimonitor.addin.excel.Data
 		{
 			Logger.MethodStart();
 			MemoryStream mem = new MemoryStream();
-			// The string is encoded as ASCII, so any non-ASCII character becomes '?' before
-			// parsing. ModelAccess uses UTF-8 for the same job.
-			byte[] bytes = System.Text.Encoding.ASCII.GetBytes(s);
+			// The string is encoded as UTF-8, the encoding the serializer reads, so text outside
+			// ASCII (a title such as "Größe") survives.
+			byte[] bytes = System.Text.Encoding.UTF8.GetBytes(s);
 			mem.Write(bytes, 0, bytes.Length);
 			mem.Position = 0;
 			Instances data = CreateFromJson(mem);
@@ -95,9 +95,8 @@ namespace com.ibm.wbimonitor.addin.excel.Data
         {
             Logger.MethodStart();
             MemoryStream mem = new MemoryStream();
-            // ASCII encoding applies here as well; localized metric names outside ASCII turn into
-            // '?'.
-            byte[] bytes = System.Text.Encoding.ASCII.GetBytes(s);
+            // UTF-8 here as well, so localized metric names outside ASCII survive.
+            byte[] bytes = System.Text.Encoding.UTF8.GetBytes(s);
             mem.Write(bytes, 0, bytes.Length);
             mem.Position = 0;
             MonitorContextMetrics data = CreateMonitorContextMetricsFromJson(mem);
