@@ -389,6 +389,7 @@ namespace com.ibm.wbimonitor.addin.excel.Forms
             // 
             // textValues
             // 
+            this.textValues.AcceptsReturn = true;
             this.textValues.Location = new System.Drawing.Point(110, 47);
             this.textValues.Multiline = true;
             this.textValues.Name = "textValues";

@@ -278,7 +278,7 @@ namespace com.ibm.wbimonitor.addin.excel.Forms
                     if (find(listToList.Items, dn.dataName) == null) listAvailable.Items.Add(dn);
                 }
                 if (dataFilters != null)
-                    foreach (MetricDataFilter filter in dataFilters) listFilters.Items.Add(filter, filter.enabled);
+                    foreach (MetricDataFilter filter in dataFilters) listFilters.SetItemChecked(listFilters.Items.Add(filter), filter.enabled);
             }
             comboTType.SelectedIndex = timeFilter == null ? 0 : (int)timeFilter.type;
             comboZone.SelectedItem = Resources.InstancesTimeFilter_etc_gmt_p0;
@@ -544,7 +544,7 @@ namespace com.ibm.wbimonitor.addin.excel.Forms
             filter.matchingCriteria = new List<string>();
             foreach (string value in values)
                 filter.matchingCriteria.Add(isDuration(metric.type) ? new DurationStruct(value).getDurationXPathString() : value);
-            listFilters.Items.Add(filter, true);
+            listFilters.SetItemChecked(listFilters.Items.Add(filter), true);
             textValues.Clear();
             Logger.MethodEnd();
         }
