@@ -635,6 +635,7 @@ namespace com.ibm.wbimonitor.addin.excel.Forms
             bool update = radioUpdate.Checked;
             string title = textTitle.Text.Trim();
             int max;
+            bool maxValid = int.TryParse(textMax.Text.Trim(), out max) && max >= 1 && max <= MAX_INSTANCES;
             string problem = null;
             if (context == null)
                 problem = Resources.Instances_selectMonitorContext;
@@ -644,7 +645,7 @@ namespace com.ibm.wbimonitor.addin.excel.Forms
                 problem = Resources.Instances_EnterTitleForInstances;
             else if (!update && sheetAccess.isNameBeingUsed(title))
                 problem = Resources.Instances_TitleInUse;
-            else if (!int.TryParse(textMax.Text.Trim(), out max) || max < 1 || max > MAX_INSTANCES)
+            else if (!maxValid)
                 problem = Resources.Instances_max_invalid;
             if (problem != null)
             {
@@ -652,7 +653,6 @@ namespace com.ibm.wbimonitor.addin.excel.Forms
                 Logger.MethodEndAbort();
                 return;
             }
-            max = int.Parse(textMax.Text.Trim());
 
             Data.Instances instances = update ? table : new Data.Instances();
             instances.modelid = context.modelid;

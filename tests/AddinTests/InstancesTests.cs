@@ -236,6 +236,19 @@ namespace AddinTests
             MetricDataFilter filter = (MetricDataFilter)form.listFilters.Items[0];
             Assert.Equal(new[] { "duration('P0Y0M1DT2H3M4S')" }, filter.matchingCriteria);
             Assert.Equal("greaterThan", filter.fieldOperator);
+
+            // With these filters the server has no instance.
+            form.comboFMetric.SelectedItem = Item(form.comboFMetric.Items, "Region");
+            form.comboOperator.SelectedIndex = (int)DataFilter.fieldOperators.equals;
+            form.textValues.Text = "Mars";
+            form.buttonAddFilter_Click(null, null);
+            form.textMax.Text = "10";
+            using (Dialogs dialogs = new Dialogs())
+            {
+                form.buttonOK_Click(null, null);
+                Assert.Equal(new[] { Resources.Instances_noInstancesReturned }, dialogs.Messages);
+            }
+            Assert.Equal(1, addin.Workbook.Worksheets.Count);
         }
     }
 }
