@@ -215,6 +215,7 @@ namespace ExcelHost
                 }
                 status.Text = app.StatusBar as string ?? "Ready";
             }
+            catch (Exception e) { Console.Error.WriteLine("redraw: " + e); }
             finally { redrawing = false; }
         }
 

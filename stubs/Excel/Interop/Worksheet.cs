@@ -39,7 +39,7 @@ namespace Microsoft.Office.Interop.Excel
 
         public Application Application => book.Application;
 
-        /// <summary>Sheet names are unique in the workbook (case-insensitive) and at most 31 characters, as in Excel.</summary>
+        /// <summary>Sheet names are unique in the workbook (case-insensitive), at most 31 characters and without : \ / ? * [ ], as in Excel.</summary>
         public string Name
         {
             get => name;
@@ -47,7 +47,7 @@ namespace Microsoft.Office.Interop.Excel
             {
                 lock (Gate)
                 {
-                    if (string.IsNullOrEmpty(value) || value.Length > 31
+                    if (string.IsNullOrEmpty(value) || value.Length > 31 || value.IndexOfAny(@":\/?*[]".ToCharArray()) >= 0
                         || book.sheets.Any(s => s != this && s.name.Equals(value, StringComparison.OrdinalIgnoreCase)))
                         throw new COMException("Cannot rename a sheet to " + value);
                     name = value;
