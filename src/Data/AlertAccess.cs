@@ -399,6 +399,7 @@ namespace com.ibm.wbimonitor.addin.excel.Data
         internal static AlertViewConfig CreateFromJson(string s)
         {
             MemoryStream ms = new MemoryStream();
+            // UTF-8, the encoding the serializer reads, so accented names survive this overload.
             byte[] data = System.Text.Encoding.UTF8.GetBytes(s);
             ms.Write(data, 0, data.Length);
             ms.Position = 0;
@@ -416,6 +417,7 @@ namespace com.ibm.wbimonitor.addin.excel.Data
         internal static Alerts CreateAlertsFromJson(string s)
         {
             MemoryStream ms = new MemoryStream();
+            // Same UTF-8 conversion as CreateFromJson.
             byte[] data = System.Text.Encoding.UTF8.GetBytes(s);
             ms.Write(data, 0, data.Length);
             ms.Position = 0;
