@@ -82,6 +82,8 @@ namespace com.ibm.wbimonitor.addin.excel.Data
         public bool enabled;
         [DataMember(Name = "Filter Operator")]
         public String fieldOperator;
+        [DataMember(Name = "Filter Operator Case Sensitive")]
+        public bool caseSensitive;
         [DataMember(Name = "Filter Value")]
         public List<String> matchingCriteria;
     }

@@ -58,6 +58,7 @@ namespace com.ibm.wbimonitor.addin.excel.Forms
             this.labelValues = new System.Windows.Forms.Label();
             this.textValues = new System.Windows.Forms.TextBox();
             this.labelValuesHint = new System.Windows.Forms.Label();
+            this.checkCase = new System.Windows.Forms.CheckBox();
             this.panelDuration = new System.Windows.Forms.FlowLayoutPanel();
             this.numDays = new System.Windows.Forms.NumericUpDown();
             this.labelDays = new System.Windows.Forms.Label();
@@ -333,6 +334,7 @@ namespace com.ibm.wbimonitor.addin.excel.Forms
             this.groupData.Controls.Add(this.labelValues);
             this.groupData.Controls.Add(this.textValues);
             this.groupData.Controls.Add(this.labelValuesHint);
+            this.groupData.Controls.Add(this.checkCase);
             this.groupData.Controls.Add(this.panelDuration);
             this.groupData.Controls.Add(this.listFilters);
             this.groupData.Controls.Add(this.buttonAddFilter);
@@ -405,6 +407,14 @@ namespace com.ibm.wbimonitor.addin.excel.Forms
             this.labelValuesHint.Name = "labelValuesHint";
             this.labelValuesHint.TabIndex = 6;
             this.labelValuesHint.Text = "Enter multiple values for the field";
+            // 
+            // checkCase
+            // 
+            this.checkCase.AutoSize = true;
+            this.checkCase.Location = new System.Drawing.Point(340, 86);
+            this.checkCase.Name = "checkCase";
+            this.checkCase.TabIndex = 6;
+            this.checkCase.Text = "Case Sens";
             // 
             // panelDuration
             // 

@@ -49,6 +49,7 @@ namespace com.ibm.wbimonitor.addin.excel.Forms
         internal Label labelValues;
         internal TextBox textValues;
         internal Label labelValuesHint;
+        internal CheckBox checkCase;
         internal FlowLayoutPanel panelDuration;
         internal NumericUpDown numDays;
         internal Label labelDays;
@@ -148,6 +149,7 @@ namespace com.ibm.wbimonitor.addin.excel.Forms
             labelOperator.Text = Resources.InstancesFilter_operation;
             labelValues.Text = Resources.InstancesFilter_matchingCondition;
             labelValuesHint.Text = Resources.InstancesFilter_enterValues;
+            checkCase.Text = Resources.Instances_caseSensitive;
             labelDays.Text = Resources.InstancesFilter_Day;
             labelHours.Text = Resources.InstancesFilter_Hour;
             labelMinutes.Text = Resources.InstancesFilter_Minute;
@@ -541,6 +543,7 @@ namespace com.ibm.wbimonitor.addin.excel.Forms
             filter.fieldName = metric.dataName;
             filter.fieldOperator = op;
             filter.enabled = true;
+            filter.caseSensitive = checkCase.Checked;
             filter.matchingCriteria = new List<string>();
             foreach (string value in values)
                 filter.matchingCriteria.Add(isDuration(metric.type) ? new DurationStruct(value).getDurationXPathString() : value);
@@ -560,7 +563,8 @@ namespace com.ibm.wbimonitor.addin.excel.Forms
         }
 
         /// <summary>
-        /// Shows a data filter as metric, operator and values (durations as days, hours, minutes, seconds).
+        /// Shows a data filter as metric, operator and values (durations as days, hours, minutes, seconds),
+        /// and whether it is case sensitive.
         /// </summary>
         private void filter_Format(object sender, ListControlConvertEventArgs e)
         {
@@ -571,7 +575,8 @@ namespace com.ibm.wbimonitor.addin.excel.Forms
                 values.Add(DurationStruct.matchesDurationXPathString(value)
                     ? new DurationStruct(DurationStruct.getInternalStringFromXPath(value)).ToString() : value);
             e.Value = (metric == null ? filter.fieldName : metric.displayName) + " " +
-                operatorLabels[(int)Enum.Parse(typeof(DataFilter.fieldOperators), filter.fieldOperator)] + " " + String.Join(", ", values);
+                operatorLabels[(int)Enum.Parse(typeof(DataFilter.fieldOperators), filter.fieldOperator)] + " " + String.Join(", ", values) +
+                (filter.caseSensitive ? " (" + Resources.InstancesFilter_caseSensitive + ")" : "");
         }
 
         /// <summary>

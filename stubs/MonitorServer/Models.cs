@@ -124,7 +124,7 @@ namespace MonitorServer
                         rows = rows.Where(r => InPeriod((JObj)value, Key(type, r[field]))).ToList();
                     else
                         rows = rows.Where(r => Match(type, r[field], f.Str("Filter Operator"),
-                            value as List<object> ?? new List<object> { value })).ToList();
+                            value as List<object> ?? new List<object> { value }, f["Filter Operator Case Sensitive"] as bool? == true)).ToList();
                 }
             var sorted = rows.OrderBy(r => (decimal)r["id"]).ToList();
             int page, size;
@@ -185,16 +185,18 @@ namespace MonitorServer
             return a.GetType() == b.GetType() ? ((IComparable)a).CompareTo(b) : string.CompareOrdinal(a.ToString(), b.ToString());
         }
 
-        static bool Like(object v, object pattern)
+        static bool Like(object v, object pattern, bool exact)
         {
             string rx = "^" + Regex.Escape(Json.Text(pattern)).Replace("%", ".*").Replace("_", ".") + "$";
-            return Regex.IsMatch(Json.Text(v), rx, RegexOptions.Singleline);
+            return Regex.IsMatch(Json.Text(v), rx, exact ? RegexOptions.Singleline : RegexOptions.Singleline | RegexOptions.IgnoreCase);
         }
 
-        /// <summary>Does a metric value pass a data filter (operator and matching criteria)?</summary>
-        static bool Match(string type, object raw, string op, List<object> criteria)
+        /// <summary>Does a metric value pass a data filter (operator and matching criteria)? Strings
+        /// compare exactly when the filter is case sensitive, regardless of case otherwise.</summary>
+        static bool Match(string type, object raw, string op, List<object> criteria, bool exact)
         {
-            object v = Key(type, raw);
+            Func<object, object> fold = x => exact || !(x is string) ? x : ((string)x).ToUpperInvariant();
+            object v = fold(Key(type, raw));
             bool isNull = v == null || v as string == "";
             switch (op)
             {
@@ -202,7 +204,7 @@ namespace MonitorServer
                 case "notNull": return !isNull;
             }
             if (v == null) return false;
-            var c = criteria.Select(x => Key(type, x)).Where(x => x != null).ToList();
+            var c = criteria.Select(x => fold(Key(type, x))).Where(x => x != null).ToList();
             if (c.Count == 0) throw new FormatException("filter on " + type + " without a value");
             switch (op)
             {
@@ -212,8 +214,8 @@ namespace MonitorServer
                 case "lessThanOrEquals": return Cmp(v, c[0]) <= 0;
                 case "greaterThan": return Cmp(v, c[0]) > 0;
                 case "greaterThanOrEquals": return Cmp(v, c[0]) >= 0;
-                case "like": return criteria.Any(x => Like(raw, x));
-                case "notLike": return !criteria.Any(x => Like(raw, x));
+                case "like": return criteria.Any(x => Like(raw, x, exact));
+                case "notLike": return !criteria.Any(x => Like(raw, x, exact));
             }
             throw new FormatException("unknown filter operator " + op);
         }
@@ -298,7 +300,7 @@ namespace MonitorServer
             IEnumerable<JObj> rows = Rows(ctx, version);
             foreach (JObj f in kpi.List("filters"))
                 rows = rows.Where(r => Match(MetricType(ctx, f.Str("metric")), r[f.Str("metric")],
-                    f.Str("operator"), new List<object> { f["value"] }));
+                    f.Str("operator"), new List<object> { f["value"] }, true));
             if (kpi["period"] != null)
                 rows = rows.Where(r => InPeriod((JObj)kpi["period"],
                     Key(MetricType(ctx, kpi.Str("periodMetric")), r[kpi.Str("periodMetric")])));

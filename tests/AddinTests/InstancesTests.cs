@@ -73,7 +73,7 @@ namespace AddinTests
                 Choose(form, "Europe Q1", "OrderID", "Region", "Created");
                 form.comboFMetric.SelectedItem = Item(form.comboFMetric.Items, "Region");
                 form.comboOperator.SelectedIndex = (int)DataFilter.fieldOperators.equals;
-                form.textValues.Text = "Europe";
+                form.textValues.Text = "europe";
                 form.buttonAddFilter_Click(null, null);
                 form.comboTType.SelectedIndex = (int)MetricTimeFilter.types.fixedInterval;
                 form.dateFrom.Value = new DateTime(2024, 1, 1);
@@ -237,10 +237,11 @@ namespace AddinTests
             Assert.Equal(new[] { "duration('P0Y0M1DT2H3M4S')" }, filter.matchingCriteria);
             Assert.Equal("greaterThan", filter.fieldOperator);
 
-            // With these filters the server has no instance.
+            // With these filters the server has no instance: "europe" matches no "Europe" when case sensitive.
             form.comboFMetric.SelectedItem = Item(form.comboFMetric.Items, "Region");
             form.comboOperator.SelectedIndex = (int)DataFilter.fieldOperators.equals;
-            form.textValues.Text = "Mars";
+            form.textValues.Text = "europe";
+            form.checkCase.Checked = true;
             form.buttonAddFilter_Click(null, null);
             form.textMax.Text = "10";
             using (Dialogs dialogs = new Dialogs())
@@ -249,6 +250,8 @@ namespace AddinTests
                 Assert.Equal(new[] { Resources.Instances_noInstancesReturned }, dialogs.Messages);
             }
             Assert.Equal(1, addin.Workbook.Worksheets.Count);
+            form.treeContexts_AfterSelect(null, new TreeViewEventArgs(order));
+            Assert.True(((MetricDataFilter)form.listFilters.Items[1]).caseSensitive);
         }
     }
 }
