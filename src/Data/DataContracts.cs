@@ -82,6 +82,8 @@ namespace com.ibm.wbimonitor.addin.excel.Data
         public bool enabled;
         [DataMember(Name = "Filter Operator")]
         public String fieldOperator;
+        [DataMember(Name = "Filter Operator Case Sensitive")]
+        public bool caseSensitive;
         [DataMember(Name = "Filter Value")]
         public List<String> matchingCriteria;
     }
@@ -115,10 +117,11 @@ namespace com.ibm.wbimonitor.addin.excel.Data
     }
 
     /// <summary>
-    /// The time filter of the alerts view configuration.
+    /// The time filter of the alerts view configuration, on the alerts' creation time: the kinds
+    /// and periods of an instances time filter.
     /// </summary>
     [DataContract]
-    public class TimeFilter
+    public class TimeFilter : MetricTimeFilter
     {
     }
 
