@@ -121,7 +121,10 @@ namespace ExcelHost
         object Call(string name, params object[] args)
         {
             if (name == null) return null;
-            MethodInfo m = addin.GetType().GetMethod(name, BindingFlags.Public | BindingFlags.Instance);
+            // Of overloads (startAutoRefresh() and startAutoRefresh(control)), the one taking the control.
+            MethodInfo m = addin.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
+                .Where(x => x.Name == name && x.GetParameters().Length <= args.Length)
+                .OrderByDescending(x => x.GetParameters().Length).FirstOrDefault();
             if (m == null)
             {
                 Console.Error.WriteLine("ribbon callback not found: " + name);
