@@ -60,9 +60,8 @@ namespace com.ibm.wbimonitor.addin.excel.Data
         {
             Logger.MethodStart();
             MemoryStream mem = new MemoryStream();
-            // ASCII encoding is used here too, so non-ASCII characters in a KPI configuration are
-            // lost.
-            byte[] bytes = System.Text.Encoding.ASCII.GetBytes(s);
+            // UTF-8 here as well, so a table title or KPI name outside ASCII survives.
+            byte[] bytes = System.Text.Encoding.UTF8.GetBytes(s);
             mem.Write(bytes, 0, bytes.Length);
             mem.Position = 0;
             KPIConfig kpiConfig = CreateKPIConfigFromJson(mem);

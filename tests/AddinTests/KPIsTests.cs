@@ -39,7 +39,7 @@ namespace AddinTests
                 KPIs form = f as KPIs;
                 if (form == null) return false;
                 form.comboModel.SelectedIndex = 1;          // Customer Support, All Versions
-                form.textTitle.Text = "Support";
+                form.textTitle.Text = "Größe";
                 form.buttonShowAll_Click(null, null);
                 form.listSelected.Items[0].Selected = true; // Open Tickets
                 form.comboView.SelectedIndex = (int)KPIDefinition.ViewStatus.ICON2;
@@ -58,7 +58,7 @@ namespace AddinTests
             Assert.Equal(5.0, Cell(sheet, 4, 3));
             Assert.Equal(250.0, Cell(sheet, 4, 5));
             Assert.Equal(GREEN, Fill(sheet, 4, 5));
-            Assert.Equal(2, sheet.ListObjects["Support"].ListRows.Count);
+            Assert.Equal(2, sheet.ListObjects["Größe"].ListRows.Count);
 
             // Refresh rewrites the rows from fresh values and keeps the KPI's view status.
             ((Excel.Range)sheet.Cells[4, 3]).Value2 = "x";
