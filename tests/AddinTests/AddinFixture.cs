@@ -83,7 +83,6 @@ namespace AddinTests
         }
 
         public void Invalidate() { Invalidated++; }
-        public void InvalidateControl(string ControlID) { Invalidated++; }
     }
 
     /// <summary>

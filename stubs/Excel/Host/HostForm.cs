@@ -68,7 +68,7 @@ namespace ExcelHost
                 }
             }
             Call(ui.Attribute("onLoad")?.Value, this);
-            ShowControls(null);
+            ShowControls();
 
             FormClosing += (s, e) =>
             {
@@ -83,39 +83,29 @@ namespace ExcelHost
 
         Excel.Worksheet Sheet => (Excel.Worksheet)app.ActiveSheet;
 
-        /// <summary>Buttons (anything with onAction) and menus as drop-downs; boxes and split buttons show their content.</summary>
+        /// <summary>Buttons and menus (as drop-downs) of the ribbon XML.</summary>
         void AddItems(XElement parent, ToolStripItemCollection items, bool inMenu)
         {
             foreach (XElement e in parent.Elements())
             {
-                if (e.Attribute("visible")?.Value == "false") continue;
-                string kind = e.Name.LocalName;
                 ToolStripItem item;
-                if (kind == "menu" || kind == "dynamicMenu")
+                if (e.Name.LocalName == "menu")
                 {
                     var menu = inMenu ? new ToolStripMenuItem() : (ToolStripDropDownItem)new ToolStripDropDownButton();
                     AddItems(e, menu.DropDownItems, true);
                     item = menu;
                 }
-                else if (kind == "separator" || kind == "menuSeparator")
-                    item = new ToolStripSeparator();
-                else if (e.Attribute("onAction") != null)
+                else
                 {
                     item = inMenu ? new ToolStripMenuItem() : (ToolStripItem)new ToolStripButton();
                     item.Click += (s, a) => Action(e);
                 }
-                else
-                {
-                    AddItems(e, items, inMenu);
-                    continue;
-                }
                 items.Add(item);
-                if (!(item is ToolStripSeparator))
-                    controls.Add((e, (label, enabled) => { item.Text = label; item.Enabled = enabled; }));
+                controls.Add((e, (label, enabled) => { item.Text = label; item.Enabled = enabled; }));
             }
         }
 
-        IRibbonControl Control(XElement e) => new RibbonControlStandIn(e.Attribute("id")?.Value) { Tag = e.Attribute("tag")?.Value, Context = app.ActiveWorkbook.Windows[0] };
+        IRibbonControl Control(XElement e) => new RibbonControlStandIn(e.Attribute("id")?.Value);
 
         /// <summary>Calls a callback of the add-in by name, as Office does; its failures are reported on stderr.</summary>
         object Call(string name, params object[] args)
@@ -140,25 +130,22 @@ namespace ExcelHost
 
         void Action(XElement e)
         {
-            Call(e.Attribute("onAction").Value, Control(e), true);
+            Call(e.Attribute("onAction").Value, Control(e));
             Redraw();
         }
 
-        /// <summary>Labels and enabled states as the callbacks (getLabel, getEnabled) or the attributes give them.</summary>
-        void ShowControls(string id)
+        /// <summary>Labels and enabled states as the callbacks (getLabel, getEnabled) give them.</summary>
+        void ShowControls()
         {
-            foreach (var (e, show) in controls.Where(c => id == null || c.element.Attribute("id")?.Value == id))
+            foreach (var (e, show) in controls)
             {
-                string getLabel = e.Attribute("getLabel")?.Value, getEnabled = e.Attribute("getEnabled")?.Value;
-                string label = getLabel != null ? Call(getLabel, Control(e)) as string : e.Attribute("label")?.Value;
-                bool enabled = getEnabled != null ? Call(getEnabled, Control(e)) as bool? ?? true : e.Attribute("enabled")?.Value != "false";
-                show(label ?? "", enabled);
+                string getEnabled = e.Attribute("getEnabled")?.Value;
+                bool enabled = getEnabled == null || (Call(getEnabled, Control(e)) as bool? ?? true);
+                show(Call(e.Attribute("getLabel")?.Value, Control(e)) as string ?? "", enabled);
             }
         }
 
-        void IRibbonUI.Invalidate() => BeginInvoke((Action)(() => ShowControls(null)));
-
-        void IRibbonUI.InvalidateControl(string ControlID) => BeginInvoke((Action)(() => ShowControls(ControlID)));
+        void IRibbonUI.Invalidate() => BeginInvoke((Action)(() => ShowControls()));
 
         /// <summary>Shows the active sheet (at least A1:J30, and its used range), its tabs, the active cell and the status bar.</summary>
         void Redraw()

@@ -9,11 +9,11 @@ using System.Runtime.InteropServices;
 
 namespace Microsoft.Office.Interop.Excel
 {
-    public enum XlCalculation { xlCalculationAutomatic = -4105, xlCalculationManual = -4135, xlCalculationSemiautomatic = 2 }
+    public enum XlCalculation { xlCalculationAutomatic = -4105, xlCalculationManual = -4135 }
 
-    public enum XlListObjectSourceType { xlSrcExternal = 0, xlSrcRange = 1 }
+    public enum XlListObjectSourceType { xlSrcRange = 1 }
 
-    public enum XlYesNoGuess { xlGuess = 0, xlYes = 1, xlNo = 2 }
+    public enum XlYesNoGuess { xlYes = 1 }
 
     public interface Application
     {

@@ -13,8 +13,6 @@ namespace Microsoft.Office.Interop.Excel
 
         internal ListObjects(Worksheet ws) { this.ws = ws; }
 
-        public int Count => ws.tables.Count;
-
         public ListObject this[object Index] => Com.Find(ws.tables, t => t.Name, Index);
 
         /// <summary>A table on the Source range, its first row the headers (empty ones become ColumnN).</summary>
@@ -60,8 +58,6 @@ namespace Microsoft.Office.Interop.Excel
         public string Name { get; set; }
         public object TableStyle { get; set; }
         public Range Range => ws.Rect(r1, c1, Bottom, c2);
-        public Range HeaderRowRange => ws.Rect(r1, c1, r1, c2);
-        public Range DataBodyRange => n == 0 ? null : ws.Rect(r1 + 1, c1, r1 + n, c2);
         public ListRows ListRows => new ListRows(this);
         public ListColumns ListColumns => new ListColumns(this);
     }

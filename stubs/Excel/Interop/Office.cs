@@ -17,14 +17,11 @@ namespace Microsoft.Office.Core
     public interface IRibbonUI
     {
         void Invalidate();
-        void InvalidateControl(string ControlID);
     }
 
     public interface IRibbonControl
     {
         string Id { get; }
-        object Context { get; }
-        string Tag { get; }
     }
 
     /// <summary>The control a ribbon callback gets, as the host (or a test) hands it over.</summary>
@@ -32,11 +29,9 @@ namespace Microsoft.Office.Core
     {
         public RibbonControlStandIn(string id) { Id = id; }
         public string Id { get; }
-        public object Context { get; set; }
-        public string Tag { get; set; }
     }
 
-    public enum MsoDocProperties { msoPropertyTypeNumber = 1, msoPropertyTypeBoolean = 2, msoPropertyTypeDate = 3, msoPropertyTypeString = 4, msoPropertyTypeFloat = 5 }
+    public enum MsoDocProperties { msoPropertyTypeString = 4 }
 
     /// <summary>Workbook.CustomDocumentProperties (late bound there, as in Excel).</summary>
     public class DocumentProperties : IEnumerable
@@ -44,8 +39,6 @@ namespace Microsoft.Office.Core
         internal readonly List<DocumentProperty> list = new List<DocumentProperty>();
 
         internal DocumentProperties() { }
-
-        public int Count => list.Count;
 
         public DocumentProperty this[object Index] => Com.Find(list, p => p.Name, Index);
 

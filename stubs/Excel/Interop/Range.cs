@@ -1,4 +1,4 @@
-// Stand-in for Excel's Range (a rectangle of a sheet's cells), with its Interior and Font.
+// Stand-in for Excel's Range (a rectangle of a sheet's cells), with its Interior.
 using System;
 using System.Runtime.InteropServices;
 
@@ -21,7 +21,6 @@ namespace Microsoft.Office.Interop.Excel
         }
 
         public Worksheet Worksheet => ws;
-        public Application Application => ws.Application;
         public int Row => r1;
         public int Column => c1;
         public int Count => kind == 1 ? r2 - r1 + 1 : kind == 2 ? c2 - c1 + 1 : (r2 - r1 + 1) * (c2 - c1 + 1);
@@ -53,8 +52,6 @@ namespace Microsoft.Office.Interop.Excel
             get => ws.Cell(r1, c1, false)?.Value;
             set { for (int r = r1; r <= r2; r++) for (int c = c1; c <= c2; c++) ws.SetValue(r, c, value); }
         }
-
-        public object Value { get => Value2; set => Value2 = value; }
 
         public object NumberFormat
         {
@@ -88,7 +85,6 @@ namespace Microsoft.Office.Interop.Excel
         }
 
         public Interior Interior => new Interior(this);
-        public Font Font => new Font(this);
 
         /// <summary>Selects the range on its sheet; its top-left cell becomes the active cell.</summary>
         public object Activate()
@@ -117,25 +113,6 @@ namespace Microsoft.Office.Interop.Excel
         {
             get => range.First?.Color ?? 16777215.0;
             set => range.Each(x => x.Color = value);
-        }
-    }
-
-    public class Font
-    {
-        readonly Range range;
-
-        internal Font(Range range) { this.range = range; }
-
-        public object Bold
-        {
-            get => range.First?.Bold ?? false;
-            set => range.Each(x => x.Bold = value);
-        }
-
-        public object Color
-        {
-            get => range.First?.FontColor ?? 0.0;
-            set => range.Each(x => x.FontColor = value);
         }
     }
 }

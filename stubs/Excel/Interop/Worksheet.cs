@@ -10,7 +10,7 @@ namespace Microsoft.Office.Interop.Excel
 {
     internal class Cell
     {
-        internal object Value, Style, Color, FontColor, Bold;
+        internal object Value, Style, Color;
         internal string Format = "General";
     }
 
@@ -75,18 +75,6 @@ namespace Microsoft.Office.Interop.Excel
         public ListObjects ListObjects { get; }
 
         public void Activate() { book.active = this; }
-
-        /// <summary>Excel keeps at least one sheet.</summary>
-        public void Delete()
-        {
-            lock (Gate)
-            {
-                if (book.sheets.Count == 1) throw new COMException("A workbook must contain at least one sheet");
-                int i = book.sheets.IndexOf(this);
-                book.sheets.RemoveAt(i);
-                if (book.active == this) book.active = book.sheets[Math.Min(i, book.sheets.Count - 1)];
-            }
-        }
 
         internal Range Rect(int r1, int c1, int r2, int c2) => new Range(this, r1, c1, r2, c2);
 
@@ -165,8 +153,6 @@ namespace Microsoft.Office.Interop.Excel
         internal readonly List<CustomProperty> list = new List<CustomProperty>();
 
         internal CustomProperties() { }
-
-        public int Count => list.Count;
 
         public CustomProperty this[object Index] => Com.Find(list, p => p.Name, Index);
 
