@@ -2,6 +2,8 @@ using System;
 using System.Linq;
 using System.Xml.Linq;
 using com.ibm.wbimonitor.addin.excel;
+using com.ibm.wbimonitor.addin.excel.Data;
+using com.ibm.wbimonitor.addin.excel.Properties;
 using Microsoft.Office.Core;
 using Xunit;
 
@@ -27,6 +29,35 @@ namespace AddinTests
             Array custom = new object[0];
             addin.Connect.OnBeginShutdown(ref custom);
             addin.Connect.OnDisconnection(Extensibility.ext_DisconnectMode.ext_dm_HostShutdown, ref custom);
+        }
+
+        [Fact]
+        public void ASavedInstancesTablePropertyWhoseTableIsGoneIsDropped()
+        {
+            Addin addin = fixture.Load();
+            addin.Sheet.CustomProperties.Add(Constants.INSTANCES_PROP + "Gone", new com.ibm.wbimonitor.addin.excel.Data.Instances { userTitle = "Gone" }.getPropString());
+            using (Dialogs dialogs = new Dialogs())
+            {
+                addin.Click("refreshInstances", "doRefreshInstances");
+                Assert.Equal(new[] { string.Format(Resources.Connect_tableNotInSheet, "Gone"), string.Format(Resources.Connect_noTablesFound, addin.Sheet.Name) }, dialogs.Messages);
+            }
+            Assert.Empty(addin.Connect.findSheetInstances(false, addin.Sheet, true));
+            foreach (Microsoft.Office.Interop.Excel.CustomProperty prop in addin.Sheet.CustomProperties)
+                Assert.NotEqual(Constants.INSTANCES_PROP + "Gone", prop.Name);
+        }
+
+        [Fact]
+        public void AnUnknownModelGivesTheServersErrorAsAccessGetDataProblem()
+        {
+            fixture.Load();
+            using (Dialogs dialogs = new Dialogs())
+            {
+                new ModelAccess(new ServerConfig()).getMonitorContextsFromServer("NoSuchModel", new com.ibm.wbimonitor.addin.excel.Data.Version("20240115093000", "NoSuchModel"));
+                string message = Assert.Single(dialogs.Messages);
+                Assert.StartsWith(Resources.Access_getDataProblem.Substring(0, 20), message);
+                Assert.Contains(fixture.Address, message);
+                Assert.Contains("404", message);
+            }
         }
     }
 }
