@@ -292,7 +292,8 @@ namespace com.ibm.wbimonitor.addin.excel.Forms
             }
             else if (title.Length == 0 || sheetAccess.isNameBeingUsed(title))
             {
-                Util.messageShow(Resources.Instances_TitleInUse, Resources.Instances_enterTableTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                Util.messageShow(title.Length == 0 ? Resources.Instances_EnterTitleForInstances : Resources.Instances_TitleInUse,
+                    Resources.Instances_enterTableTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
             else
             {
