@@ -63,10 +63,9 @@ namespace com.ibm.wbimonitor.addin.excel.Forms
         private Button buttonCancel;
 
         /// <summary>
-        /// The fields a data filter can use, and the labels of DataFilter.fieldOperators in order.
+        /// The fields a data filter can use.
         /// </summary>
         private List<DisplayName> fields = AlertsView.alertColumns(true);
-        private string[] operators;
         private AlertViewConfig result;
 
         public AlertConfiguration(AlertViewConfig config)
@@ -76,11 +75,6 @@ namespace com.ibm.wbimonitor.addin.excel.Forms
 
             InitializeComponent();
 
-            operators = new string[] { Resources.AlertOperator_equals, Resources.AlertOperator_notEquals,
-                Resources.AlertOperator_lessThan, Resources.AlertOperator_lessThanOrEquals, Resources.AlertOperator_greaterThan,
-                Resources.AlertOperator_greaterThanOrEquals, Resources.AlertOperator_inData, Resources.AlertOperator_notInData,
-                Resources.AlertOperator_isNull, Resources.AlertOperator_isNotNull, Resources.AlertOperator_like,
-                Resources.AlertOperator_notLike };
             tabColumns.Text = Resources.Alerts_selectColumnTabTitle;
             tabFilters.Text = Resources.Alerts_Filter;
             tabTime.Text = Resources.Alerts_Sel_Time_Filter;
@@ -124,7 +118,7 @@ namespace com.ibm.wbimonitor.addin.excel.Forms
                 listColumns.Items.Add(column.getCopy(), column.show);
             }
             foreach (DisplayName field in fields) comboField.Items.Add(field);
-            comboOperator.Items.AddRange(operators);
+            comboOperator.Items.AddRange(Instances.operatorLabels);
             comboField.SelectedIndex = comboOperator.SelectedIndex = 0;
             // The read status filter is the data filter on the read flag the radio buttons make.
             radioBoth.Checked = true;
@@ -138,9 +132,7 @@ namespace com.ibm.wbimonitor.addin.excel.Forms
                 }
                 else addFilter(filter);
             }
-            comboType.Items.AddRange(new object[] { Resources.AlertTimeFilterType_none, Resources.AlertTimeFilterType_periodInProgress,
-                Resources.AlertTimeFilterType_previousPeriod, Resources.AlertTimeFilterType_fixedTime,
-                Resources.AlertTimeFilterType_slidingPeriod });
+            comboType.Items.AddRange(Instances.typeLabels);
             TimeFilter time = config.timeFilter;
             comboType.SelectedIndex = (int)time.type;
             comboPeriod.SelectedIndex = time.type == TimeFilter.types.rollingInterval ? time.period - 1 : time.period;
@@ -176,7 +168,7 @@ namespace com.ibm.wbimonitor.addin.excel.Forms
         private void addFilter(DataFilter filter)
         {
             ListViewItem item = new ListViewItem(new string[] { "", fields.Find(f => f.dataName == filter.fieldName).displayName,
-                operators[filter.fieldOperator], filter.matching, filter.caseSensitive ? Resources.True : Resources.False });
+                Instances.operatorLabels[filter.fieldOperator], filter.matching, filter.caseSensitive ? Resources.True : Resources.False });
             item.Checked = filter.enabled;
             item.Tag = filter;
             listFilters.Items.Add(item);
@@ -236,8 +228,7 @@ namespace com.ibm.wbimonitor.addin.excel.Forms
             }
             else
             {
-                comboPeriod.Items.AddRange(new object[] { Resources.AlertTimeFilterPeriod_daily, Resources.AlertTimeFilterPeriod_monthly,
-                    Resources.AlertTimeFilterPeriod_quarterly, Resources.AlertTimeFilterPeriod_yearly });
+                comboPeriod.Items.AddRange(Instances.repeatingLabels);
             }
             comboPeriod.SelectedIndex = 0;
             comboPeriod.Enabled = type == TimeFilter.types.periodInProgress || type == TimeFilter.types.previousPeriod

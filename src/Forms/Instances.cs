@@ -104,15 +104,16 @@ namespace com.ibm.wbimonitor.addin.excel.Forms
 
         /// <summary>
         /// Labels in the order of DataFilter.fieldOperators, MetricTimeFilter.types,
-        /// MetricTimeFilter.repeadingPeriods and MetricTimeFilter.periods.
+        /// MetricTimeFilter.repeadingPeriods and MetricTimeFilter.periods; the alerts view
+        /// configuration uses the first three too.
         /// </summary>
-        private static readonly string[] operatorLabels = { Resources.AlertOperator_equals, Resources.AlertOperator_notEquals,
+        internal static readonly string[] operatorLabels = { Resources.AlertOperator_equals, Resources.AlertOperator_notEquals,
             Resources.AlertOperator_lessThan, Resources.AlertOperator_lessThanOrEquals, Resources.AlertOperator_greaterThan,
             Resources.AlertOperator_greaterThanOrEquals, Resources.AlertOperator_inData, Resources.AlertOperator_notInData,
             Resources.AlertOperator_isNull, Resources.AlertOperator_isNotNull, Resources.AlertOperator_like, Resources.AlertOperator_notLike };
-        private static readonly string[] typeLabels = { Resources.AlertTimeFilterType_none, Resources.AlertTimeFilterType_periodInProgress,
+        internal static readonly string[] typeLabels = { Resources.AlertTimeFilterType_none, Resources.AlertTimeFilterType_periodInProgress,
             Resources.AlertTimeFilterType_previousPeriod, Resources.AlertTimeFilterType_fixedTime, Resources.AlertTimeFilterType_slidingPeriod };
-        private static readonly string[] repeatingLabels = { Resources.AlertTimeFilterPeriod_daily, Resources.AlertTimeFilterPeriod_monthly,
+        internal static readonly string[] repeatingLabels = { Resources.AlertTimeFilterPeriod_daily, Resources.AlertTimeFilterPeriod_monthly,
             Resources.AlertTimeFilterPeriod_quarterly, Resources.AlertTimeFilterPeriod_yearly };
         private static readonly string[] rollingLabels = { Resources.InstanceTimeFilterPeriod_minutes, Resources.InstanceTimeFilterPeriod_hours,
             Resources.InstanceTimeFilterPeriod_days, Resources.InstanceTimeFilterPeriod_months, Resources.InstanceTimeFilterPeriod_years };
