@@ -83,7 +83,7 @@ namespace MonitorServer
             foreach (JObj a in copies)
             {
                 var copy = new JObj();
-                copy.AddRange(a);
+                foreach (var kv in a) copy[kv.Key] = kv.Value;
                 copy["id"] = (++next).ToString(Inv);
                 copy["user"] = to;
                 copy["read"] = false;
