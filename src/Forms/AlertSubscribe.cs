@@ -79,7 +79,8 @@ namespace com.ibm.wbimonitor.addin.excel.Forms
             if (subscriptions.alertSubscriptions.Count == 0) labelInfo.Text = Resources.AlertSubscriptions_No_Cg;
             foreach (AlertSubscription s in subscriptions.alertSubscriptions)
             {
-                gridSubscriptions.Rows.Add(s.name, s.description, s.category, s.email, s.pager, s.dashboard, s.cell);
+                int row = gridSubscriptions.Rows.Add(s.name, s.description, s.category, s.email, s.pager, s.dashboard, s.cell);
+                gridSubscriptions.Rows[row].Tag = s;
             }
             Logger.MethodEnd();
         }
@@ -97,7 +98,7 @@ namespace com.ibm.wbimonitor.addin.excel.Forms
             {
                 DataGridViewCellCollection cells = gridSubscriptions.Rows[i].Cells;
                 AlertSubscriptionUpdate update = new AlertSubscriptionUpdate();
-                update.id = subscriptions.alertSubscriptions[i].id;
+                update.id = ((AlertSubscription)gridSubscriptions.Rows[i].Tag).id;
                 update.email = (bool)cells[columnEmail.Index].Value;
                 update.pager = (bool)cells[columnPager.Index].Value;
                 update.dashboard = (bool)cells[columnDashboard.Index].Value;

@@ -159,7 +159,7 @@ namespace AddinTests
         }
 
         [Fact]
-        public void SubscriptionNeedsADeliveryChoiceAndTheChangeIsReadBack()
+        public void SubscriptionNeedsADeliveryChoiceAndEachSortedRowKeepsItsOwnSubscription()
         {
             Dialogs dialogs;
             using (AlertsView view = Open(fixture.Load()))
@@ -169,6 +169,7 @@ namespace AddinTests
                 if (form == null) return false;
                 f.BeginInvoke((Action)(() =>
                 {
+                    form.gridSubscriptions.Sort(form.gridSubscriptions.Columns[0], System.ComponentModel.ListSortDirection.Ascending);
                     DataGridViewRow row = form.gridSubscriptions.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[0].Value == "Late delivery");
                     foreach (string column in new[] { "columnEmail", "columnPager", "columnDashboard", "columnCell" }) row.Cells[column].Value = false;
                     form.buttonOK_Click(null, null);
@@ -179,8 +180,9 @@ namespace AddinTests
             }))
                 view.buttonSubscription_Click(null, null);
             Assert.Equal(new[] { Resources.AlertSubscriptions_Delivery_err, Resources.AlertSubscriptions_Options_Upd }, dialogs.Messages);
-            AlertSubscription late = Access("admin").getAlertsSubscriptionsFromServer().alertSubscriptions.Single(s => s.id == "LateDelivery");
-            Assert.Equal(new[] { false, true, false, false }, new[] { late.email, late.pager, late.dashboard, late.cell });
+            // sorted by name, each row still sends its own subscription's choices
+            Assert.Equal(new[] { "LateDelivery:False,True,False,False", "BigOrder:False,False,True,False", "TicketWaiting:False,False,True,True" },
+                Access("admin").getAlertsSubscriptionsFromServer().alertSubscriptions.Select(s => s.id + ":" + string.Join(",", s.email, s.pager, s.dashboard, s.cell)));
         }
 
         [Fact]
