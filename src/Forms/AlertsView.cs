@@ -297,12 +297,7 @@ namespace com.ibm.wbimonitor.addin.excel.Forms
         {
             Logger.MethodStart();
             List<UpdateAlert> updates = new List<UpdateAlert>();
-            List<string> ids = new List<string>();
-            foreach (Alert alert in selectedAlerts())
-            {
-                updates.Add(update(alert, acknowledged));
-                ids.Add(alert.id);
-            }
+            foreach (Alert alert in selectedAlerts()) updates.Add(update(alert, acknowledged));
             if (updates.Count > 0)
             {
                 try
@@ -312,8 +307,6 @@ namespace com.ibm.wbimonitor.addin.excel.Forms
                 catch (Exception ex)
                 {
                     Logger.Error(" Problem updating the read status: " + ex.Message);
-                    Util.messageShow(Resources.AlertsView_failReadStatusUpdate + "\n" + String.Join(", ", ids.ToArray()),
-                        Resources.MessageBox_ERROR, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
                 readAlerts();
             }
@@ -337,7 +330,6 @@ namespace com.ibm.wbimonitor.addin.excel.Forms
                 catch (Exception ex)
                 {
                     Logger.Error(" Problem removing an alert: " + ex.Message);
-                    Util.messageShow(Resources.AlertsView_failRemove, Resources.MessageBox_ERROR, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
                 readAlerts();
             }
@@ -367,7 +359,6 @@ namespace com.ibm.wbimonitor.addin.excel.Forms
                 catch (Exception ex)
                 {
                     Logger.Error(" Problem forwarding alerts: " + ex.Message);
-                    Util.messageShow(Resources.AlertsView_failForward, Resources.MessageBox_ERROR, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
             Logger.MethodEnd();

@@ -131,7 +131,8 @@ namespace AddinTests
                 Dialogs dialogs;
                 using (dialogs = new Dialogs())
                     other.buttonRead_Click(null, null);
-                Assert.Equal(Resources.AlertsView_failReadStatusUpdate + "\n4", dialogs.Messages.Last());
+                // one message, the server's error, shown by AlertAccess alone
+                Assert.Contains("Alert 4 not found", dialogs.Messages.Single());
                 Assert.Null(Item(other, "4"));
             }
         }
