@@ -15,7 +15,7 @@ namespace com.ibm.wbimonitor.addin.excel.Forms
     public partial class Instances : Form
     {
         /// <summary>
-        /// The largest number of instances a table may ask for (Instances_max_invalid).
+        /// A table asks for fewer instances than this (Instances_max_invalid).
         /// </summary>
         internal const int MAX_INSTANCES = 15000;
 
@@ -641,7 +641,7 @@ namespace com.ibm.wbimonitor.addin.excel.Forms
             bool update = radioUpdate.Checked;
             string title = textTitle.Text.Trim();
             int max;
-            bool maxValid = int.TryParse(textMax.Text.Trim(), out max) && max >= 1 && max <= MAX_INSTANCES;
+            bool maxValid = int.TryParse(textMax.Text.Trim(), out max) && max >= 1 && max < MAX_INSTANCES;
             string problem = null;
             if (context == null)
                 problem = Resources.Instances_selectMonitorContext;

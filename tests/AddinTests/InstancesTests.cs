@@ -201,7 +201,7 @@ namespace AddinTests
                 form.buttonOK_Click(null, null);
                 expected.Add(Resources.Instances_TitleInUse);
                 form.textTitle.Text = "New table";
-                foreach (string max in new[] { "0", "15001", "ten" })
+                foreach (string max in new[] { "0", "15000", "ten" })
                 {
                     form.textMax.Text = max;
                     form.buttonOK_Click(null, null);
