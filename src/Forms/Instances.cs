@@ -373,7 +373,7 @@ namespace com.ibm.wbimonitor.addin.excel.Forms
 
         private static string typeLabel(string type)
         {
-            return Resources.ResourceManager.GetString("Type_" + type.Replace("-", ""));
+            return Resources.ResourceManager.GetString("Type_" + type.Replace("-", ""), Resources.Culture);
         }
 
         /// <summary>
@@ -507,11 +507,13 @@ namespace com.ibm.wbimonitor.addin.excel.Forms
             if (metric == null)
             {
                 warn(Resources.InstancesFilter_selectField);
+                Logger.MethodEndAbort();
                 return;
             }
             if (comboOperator.SelectedIndex < 0)
             {
                 warn(Resources.InstancesFilter_selectOperator);
+                Logger.MethodEndAbort();
                 return;
             }
             string op = Enum.GetName(typeof(DataFilter.fieldOperators), comboOperator.SelectedIndex);
