@@ -1,12 +1,11 @@
 using System;
-using System.Reflection;
 using System.Windows.Forms;
 using com.ibm.wbimonitor.addin.excel.Properties;
 
 namespace com.ibm.wbimonitor.addin.excel.Forms
 {
     /// <summary>
-    /// The About box: product, the add-in assembly's version, copyright, company and description.
+    /// The About box: product, version, copyright, company and description.
     /// </summary>
     public partial class About : Form
     {
@@ -28,7 +27,7 @@ namespace com.ibm.wbimonitor.addin.excel.Forms
 
             this.Text = Resources.About_About0 + " " + Resources.About_ProductName;
             labelProductName.Text = Resources.About_ProductName;
-            labelVersion.Text = Resources.KPIs_Version + " " + Assembly.GetExecutingAssembly().GetName().Version;
+            labelVersion.Text = Resources.About_Version0;
             labelCopyright.Text = Resources.About_Copyright;
             labelCompanyName.Text = Resources.About_Company_Name;
             textBoxDescription.Text = Resources.About_Description;
