@@ -338,13 +338,13 @@ namespace MonitorServer
             var o = new JObj {
                 { "KPI ID", kpi.Str("id") }, { "Model ID", model.Str("id") }, { "Version", version ?? ALL_VERSIONS }, { "Locale", locale },
                 { "Model Display Name", model.Str("name") }, { "KPI Context ID", kc.Str("id") }, { "KPI Context Name", kc.Str("name") },
-                { "KPI Display Name", kpi.Str("name") }, { "KPI Description", kpi.Str("description") }, { "KPI Origin", "modeled" },
+                { "KPI Display Name", kpi.Str("name") }, { "KPI Description", kpi.Str("description") }, { "KPI Origin", kpi.Str("origin") },
                 { "KPI Data Type", dataType }, { "Target", Json.Text(target) }, { "Target Localized", Localized(target, dataType, kpi, ci) },
-                { "KPI Range Type", kpi.Str("rangeType") ?? "actualValue" }, { "KPI Calc Method", "aggregated" },
+                { "KPI Range Type", kpi.Str("rangeType") ?? "actualValue" }, { "KPI Calc Method", kpi.Str("calcMethod") },
                 { "Aggregated Metric ID", metric }, { "Aggregated Metric Name", metricDef.Str("name") }, { "Aggregated Metric Type", type },
                 { "Aggregated Metric MC ID", ctx.Str("id") }, { "Aggregated Metric MC Name", ctx.Str("name") },
                 { "Aggregated Function", kpi.Str("function") }, { "Version Aggregation", version == null ? "allVersions" : "versionSpecific" },
-                { "View Access", "public" }, { "Format Decimal Precision", kpi.Str("precision") },
+                { "View Access", kpi.Str("viewAccess") }, { "Format Decimal Precision", kpi.Str("precision") },
                 { "Format Currency", kpi.Str("currency") }, { "Format Percentage", "false" } };
             if (kpi["period"] != null)
             {
