@@ -149,7 +149,7 @@ namespace com.ibm.wbimonitor.addin.excel.Sheet
         /// <summary>
         /// Value as a % of target, or null when either is missing or not a number, or the target is 0.
         /// </summary>
-        internal static double? percentOfTarget(KPIDefinition kpi)
+        private static double? percentOfTarget(KPIDefinition kpi)
         {
             double value, target;
             if (!parse(kpi.kpiValue, out value) || !parse(kpi.kpiTarget, out target) || target == 0)
@@ -160,7 +160,7 @@ namespace com.ibm.wbimonitor.addin.excel.Sheet
         /// <summary>
         /// Band of the % for the status: 0 red, 1 yellow, 2 green, -1 none (NONE or no %: white).
         /// </summary>
-        internal static int percentBand(KPIDefinition.ViewStatus status, double? percent)
+        private static int percentBand(KPIDefinition.ViewStatus status, double? percent)
         {
             int s = (int)status;
             if (status == KPIDefinition.ViewStatus.NONE || percent == null)
@@ -174,7 +174,7 @@ namespace com.ibm.wbimonitor.addin.excel.Sheet
         /// Display name of the range whose start &lt;= value &lt; end (bounds compared as numbers;
         /// the value is the % of target for the "percentage" range type), or null when in none.
         /// </summary>
-        internal static string rangeOf(KPIDefinition kpi)
+        private static string rangeOf(KPIDefinition kpi)
         {
             double value, start, end;
             double? percent = percentOfTarget(kpi);

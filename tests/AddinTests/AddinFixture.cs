@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using com.ibm.wbimonitor.addin.excel;
 using com.ibm.wbimonitor.addin.excel.Data;
 using Microsoft.Office.Core;
@@ -30,23 +31,23 @@ namespace AddinTests
         public string Address => "http://localhost:" + Port;
 
         /// <summary>Stores settings pointing at the server stand-in as the given user.</summary>
-        public ServerConfig StoreSettings(string user = "admin")
+        public ServerConfig StoreSettings(string user = "admin", bool autoRefresh = false)
         {
             ServerConfig config = new ServerConfig();
             config.Address = Address;
             config.Username = user;
             config.Password = user;
             config.UsingPassword = true;
-            config.AutoRefreshActive = false;
+            config.AutoRefreshActive = autoRefresh;
             config.RefreshRate = "60";
             config.store();
             return config;
         }
 
         /// <summary>A fresh Excel stand-in with the add-in loaded as Excel loads it.</summary>
-        public Addin Load(string user = "admin")
+        public Addin Load(string user = "admin", bool autoRefresh = false)
         {
-            StoreSettings(user);
+            StoreSettings(user, autoRefresh);
             return new Addin();
         }
 
@@ -61,6 +62,7 @@ namespace AddinTests
     {
         public readonly Excel.ApplicationClass App = new Excel.ApplicationClass();
         public readonly Connect Connect = new Connect();
+        public readonly XElement Ribbon;
         public int Invalidated;
 
         public Addin()
@@ -69,17 +71,39 @@ namespace AddinTests
             Connect.OnConnection(App, Extensibility.ext_ConnectMode.ext_cm_AfterStartup, null, ref custom);
             Connect.OnAddInsUpdate(ref custom);
             Connect.OnStartupComplete(ref custom);
-            Connect.ribbonLoaded(this);
+            Ribbon = XElement.Parse(Connect.GetCustomUI("Microsoft.Excel.Workbook"));
+            Call((string)Ribbon.Attribute("onLoad"), this);
         }
 
         public Excel.Workbook Workbook => App.ActiveWorkbook;
         public Excel.Worksheet Sheet => (Excel.Worksheet)App.ActiveSheet;
 
-        /// <summary>Clicks a ribbon button: calls its callback with a control of that id.</summary>
-        public object Click(string callback, string id)
+        /// <summary>The auto refresh timer that Connect keeps.</summary>
+        public System.Timers.Timer Timer =>
+            (System.Timers.Timer)typeof(Connect).GetField("timer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Connect);
+
+        XElement Control(string id) { return Ribbon.Descendants().Single(e => (string)e.Attribute("id") == id); }
+
+        /// <summary>Calls a ribbon callback by name as Office does: of overloads, the one taking one argument.</summary>
+        object Call(string callback, object argument)
         {
-            return typeof(Connect).GetMethod(callback, new[] { typeof(IRibbonControl) })
-                .Invoke(Connect, new object[] { new RibbonControlStandIn(id) });
+            return typeof(Connect).GetMethods().Single(m => m.Name == callback && m.GetParameters().Length == 1)
+                .Invoke(Connect, new[] { argument });
+        }
+
+        /// <summary>Whether the control is enabled, as the getEnabled callback the ribbon XML gives it says.</summary>
+        public bool Enabled(string id)
+        {
+            string callback = (string)Control(id).Attribute("getEnabled");
+            return callback == null || (bool)Call(callback, new RibbonControlStandIn(id));
+        }
+
+        /// <summary>Clicks a ribbon button: the onAction the ribbon XML gives the id, once it and its menus are enabled.</summary>
+        public void Click(string id)
+        {
+            foreach (XElement e in Control(id).AncestorsAndSelf().Where(e => e.Attribute("id") != null))
+                Assert.True(Enabled((string)e.Attribute("id")), (string)e.Attribute("id") + " is not enabled");
+            Call((string)Control(id).Attribute("onAction"), new RibbonControlStandIn(id));
         }
 
         public void Invalidate() { Invalidated++; }

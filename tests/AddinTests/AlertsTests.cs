@@ -68,7 +68,7 @@ namespace AddinTests
                     view.Close();
                     return true;
                 }))
-                    addin.Click("doAlerts", "doAlerts");
+                    addin.Click("doAlerts");
             }
             Assert.Equal(new[] { Resources.Alerts_subject1, Resources.Alerts_creationTimestampLocalized1, Resources.Alerts_modelid1,
                 Resources.Alerts_instanceid1 }, seen[0].Item1);

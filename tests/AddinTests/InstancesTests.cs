@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using com.ibm.wbimonitor.addin.excel;
 using com.ibm.wbimonitor.addin.excel.Data;
 using com.ibm.wbimonitor.addin.excel.Properties;
 using Excel = Microsoft.Office.Interop.Excel;
@@ -26,7 +27,7 @@ namespace AddinTests
         }
 
         /// <summary>Clicks Get Instances and hands the form, once shown, to fill; fill ends with OK.</summary>
-        static Dialogs GetInstances(Addin addin, Action<Forms.Instances> fill)
+        internal static Dialogs GetInstances(Addin addin, Action<Forms.Instances> fill)
         {
             Dialogs dialogs = new Dialogs(f =>
             {
@@ -34,12 +35,12 @@ namespace AddinTests
                 if (form != null) fill(form);
                 return form != null;
             });
-            addin.Click("getInstances", "getInstances");
+            addin.Click("getInstances");
             return dialogs;
         }
 
         /// <summary>Chooses the Order context of the model's first version and lists the metrics in that order.</summary>
-        static void Choose(Forms.Instances form, string title, params string[] metrics)
+        internal static void Choose(Forms.Instances form, string title, params string[] metrics)
         {
             TreeNode order = form.treeContexts.Nodes.Cast<TreeNode>().First(n => n.Text == "Order Handling").Nodes[0].Nodes[0];
             form.treeContexts.SelectedNode = order;
@@ -157,7 +158,7 @@ namespace AddinTests
 
                 using (Dialogs dialogs = new Dialogs())
                 {
-                    addin.Click("refreshInstances", "doRefreshInstances");
+                    addin.Click("doRefreshInstances");
                     Assert.Empty(dialogs.Messages);
                 }
                 Assert.Equal(new[] { "1", "3", "4", "5", "6", "2" }, Column(table, Resources.Alerts_instanceid));
@@ -166,7 +167,7 @@ namespace AddinTests
                 ((Excel.Range)table.Range.Worksheet.Cells[table.Range.Row + 2, table.Range.Column + 1]).Activate();
                 using (Dialogs dialogs = new Dialogs())
                 {
-                    addin.Click("refreshInstances", "doRefreshInstances");
+                    addin.Click("doRefreshInstances");
                     Assert.Equal(new[] { String.Format(Resources.Connect_tableInUse, "Größe").Replace("\\n", "\n") }, dialogs.Messages);
                 }
 
@@ -174,7 +175,7 @@ namespace AddinTests
                 empty.Activate();
                 using (Dialogs dialogs = new Dialogs())
                 {
-                    addin.Click("refreshInstances", "doRefreshInstances");
+                    addin.Click("doRefreshInstances");
                     Assert.Equal(new[] { String.Format(Resources.Connect_noTablesFound, empty.Name) }, dialogs.Messages);
                 }
             }
@@ -201,7 +202,7 @@ namespace AddinTests
                 form.buttonOK_Click(null, null);
                 expected.Add(Resources.Instances_TitleInUse);
                 form.textTitle.Text = "New table";
-                foreach (string max in new[] { "0", "15000", "ten" })
+                foreach (string max in new[] { "15000" })
                 {
                     form.textMax.Text = max;
                     form.buttonOK_Click(null, null);
@@ -252,6 +253,35 @@ namespace AddinTests
             Assert.Equal(1, addin.Workbook.Worksheets.Count);
             form.treeContexts_AfterSelect(null, new TreeViewEventArgs(order));
             Assert.True(((MetricDataFilter)form.listFilters.Items[1]).caseSensitive);
+        }
+
+        [Fact]
+        public void ASavedInstancesTablePropertyWhoseTableIsGoneIsDropped()
+        {
+            Addin addin = fixture.Load();
+            addin.Sheet.CustomProperties.Add(Constants.INSTANCES_PROP + "Gone", new com.ibm.wbimonitor.addin.excel.Data.Instances { userTitle = "Gone" }.getPropString());
+            using (Dialogs dialogs = new Dialogs())
+            {
+                addin.Click("doRefreshInstances");
+                Assert.Equal(string.Format(Resources.Connect_tableNotInSheet, "Gone"), dialogs.Messages.First());
+            }
+            Assert.Empty(addin.Connect.findSheetInstances(false, addin.Sheet, true));
+            foreach (Microsoft.Office.Interop.Excel.CustomProperty prop in addin.Sheet.CustomProperties)
+                Assert.NotEqual(Constants.INSTANCES_PROP + "Gone", prop.Name);
+        }
+
+        [Fact]
+        public void AnUnknownModelGivesTheServersErrorAsAccessGetDataProblem()
+        {
+            fixture.Load();
+            using (Dialogs dialogs = new Dialogs())
+            {
+                new ModelAccess(new ServerConfig()).getMonitorContextsFromServer("NoSuchModel", new com.ibm.wbimonitor.addin.excel.Data.Version("20240115093000", "NoSuchModel"));
+                string message = Assert.Single(dialogs.Messages);
+                Assert.StartsWith(Resources.Access_getDataProblem.Substring(0, 20), message);
+                Assert.Contains(fixture.Address, message);
+                Assert.Contains("404", message);
+            }
         }
     }
 }

@@ -1,8 +1,10 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using System.Xml.Linq;
 using com.ibm.wbimonitor.addin.excel;
-using com.ibm.wbimonitor.addin.excel.Data;
+using com.ibm.wbimonitor.addin.excel.Forms;
 using com.ibm.wbimonitor.addin.excel.Properties;
 using Microsoft.Office.Core;
 using Xunit;
@@ -16,48 +18,61 @@ namespace AddinTests
         public LoadTests(AddinFixture fixture) { this.fixture = fixture; }
 
         [Fact]
-        public void LoadsAndEveryRibbonControlHasItsLabelAndCallback()
+        public void LoadsEveryRibbonControlWithItsLabelAndCallbackAndShutdownStopsTheTimer()
         {
-            Addin addin = fixture.Load();
-            XDocument ribbon = XDocument.Parse(addin.Connect.GetCustomUI("Microsoft.Excel.Workbook"));
-            foreach (XElement control in ribbon.Descendants().Where(e => e.Attribute("id") != null))
+            Addin addin = fixture.Load(autoRefresh: true);
+            foreach (XElement control in addin.Ribbon.Descendants().Where(e => e.Attribute("id") != null))
             {
                 Assert.False(string.IsNullOrEmpty(addin.Connect.GetLabel(new RibbonControlStandIn((string)control.Attribute("id")))), (string)control.Attribute("id"));
                 foreach (XAttribute callback in control.Attributes().Where(a => a.Name.LocalName.StartsWith("on") || a.Name.LocalName.StartsWith("get")))
                     Assert.Contains(typeof(Connect).GetMethods(), m => m.Name == callback.Value);
             }
+            System.Timers.Timer timer = addin.Timer;
+            Assert.True(timer.Enabled);
             Array custom = new object[0];
             addin.Connect.OnBeginShutdown(ref custom);
+            Assert.False(timer.Enabled);
             addin.Connect.OnDisconnection(Extensibility.ext_DisconnectMode.ext_dm_HostShutdown, ref custom);
         }
 
         [Fact]
-        public void ASavedInstancesTablePropertyWhoseTableIsGoneIsDropped()
+        public void HelpPathJoinsDirectoryAndFileWithASeparator()
         {
             Addin addin = fixture.Load();
-            addin.Sheet.CustomProperties.Add(Constants.INSTANCES_PROP + "Gone", new com.ibm.wbimonitor.addin.excel.Data.Instances { userTitle = "Gone" }.getPropString());
-            using (Dialogs dialogs = new Dialogs())
-            {
-                addin.Click("refreshInstances", "doRefreshInstances");
-                Assert.Equal(new[] { string.Format(Resources.Connect_tableNotInSheet, "Gone"), string.Format(Resources.Connect_noTablesFound, addin.Sheet.Name) }, dialogs.Messages);
-            }
-            Assert.Empty(addin.Connect.findSheetInstances(false, addin.Sheet, true));
-            foreach (Microsoft.Office.Interop.Excel.CustomProperty prop in addin.Sheet.CustomProperties)
-                Assert.NotEqual(Constants.INSTANCES_PROP + "Gone", prop.Name);
+            string path = Path.GetDirectoryName(typeof(Connect).Assembly.Location) + "\\mon_dash_help_xls_toc.chm";
+            Assert.Equal(path, Connect.helpFilePath);
+            Dialogs dialogs;
+            using (dialogs = new Dialogs())
+                addin.Click("help");
+            Assert.Equal(new[] { string.Format(Resources.Help_not_found, path) }, dialogs.Messages);
+        }
+
+
+        [Fact]
+        public void AboutShowsTheProductTheVersionLineAndTheDescription()
+        {
+            fixture.Load().Click("about");
+            using (Form about = Application.OpenForms.OfType<About>().Single())
+                Assert.Equal(new[] { Resources.About_ProductName, Resources.About_Version0, Resources.About_Description },
+                    new[] { "labelProductName", "labelVersion", "textBoxDescription" }.Select(name => about.Controls.Find(name, true)[0].Text));
         }
 
         [Fact]
-        public void AnUnknownModelGivesTheServersErrorAsAccessGetDataProblem()
+        public void DebugShowsTheCurrentLogWithALineJustLogged()
         {
-            fixture.Load();
-            using (Dialogs dialogs = new Dialogs())
+            Addin addin = fixture.Load();
+            string line = "logged for the debug test " + Guid.NewGuid();
+            Logger.Error(line);
+            string shown = null;
+            using (new Dialogs(f =>
             {
-                new ModelAccess(new ServerConfig()).getMonitorContextsFromServer("NoSuchModel", new com.ibm.wbimonitor.addin.excel.Data.Version("20240115093000", "NoSuchModel"));
-                string message = Assert.Single(dialogs.Messages);
-                Assert.StartsWith(Resources.Access_getDataProblem.Substring(0, 20), message);
-                Assert.Contains(fixture.Address, message);
-                Assert.Contains("404", message);
-            }
+                if (!(f is Debug)) return false;
+                shown = f.Controls.Find("textLog", true)[0].Text;
+                f.Close();
+                return true;
+            }))
+                addin.Click("debug");
+            Assert.Contains(line, shown);
         }
     }
 }

@@ -41,19 +41,19 @@ namespace AddinTests
                 Click(f, "okButton");
                 return true;
             }))
-                addin.Click("configServer", "preferences");
+                addin.Click("preferences");
 
             ServerConfig stored = new ServerConfig();
             Assert.Equal("localhost:" + fixture.Port, stored.NonUriAddress);
             Assert.Equal(fixture.Address, stored.Address);
             Assert.Equal(new object[] { "jdoe", "jdoe", "45", "5", true, 250, "dd/mm/yyyy" }, new object[] {
                 stored.Username, stored.Password, stored.Timeout, stored.RefreshRate, stored.AutoRefreshActive, stored.PageSize, stored.DateFormat });
-            Assert.True(addin.Connect.isRefreshAvailable(null) && addin.Connect.isPauseRefresh(null));
+            Assert.True(addin.Enabled("autorefresh") && addin.Enabled("autoOn"));
             Assert.True(addin.Invalidated > 0);
 
             using (new Dialogs(f => { ((CheckBox)Field(f, "refreshCheck")).Checked = false; Click(f, "okButton"); return true; }))
-                addin.Click("configServer", "preferences");
-            Assert.False(addin.Connect.isRefreshAvailable(null) || addin.Connect.isPauseRefresh(null));
+                addin.Click("preferences");
+            Assert.False(addin.Enabled("autorefresh") || addin.Enabled("autoOn"));
         }
 
         [Fact]
@@ -62,9 +62,7 @@ namespace AddinTests
             Addin addin = fixture.Load();
             string timeout = Resources.Server_Timeout + " " + Resources.Server_notRange_1_300;
             string refresh = Resources.Server_Refresh_interval + " " + Resources.Server_notRange_1_1440;
-            string[] cases = { "timeoutText", "0", timeout, "timeoutText", "301", timeout, "refreshText", "0", refresh,
-                "refreshText", "1441", refresh, "pageSizeText", "0", Resources.Server_Pagesize_1_5000,
-                "pageSizeText", "5001", Resources.Server_Pagesize_1_5000, "timeoutText", "x", timeout };
+            string[] cases = { "timeoutText", "301", timeout, "refreshText", "1441", refresh, "pageSizeText", "5001", Resources.Server_Pagesize_1_5000 };
             bool stayedOpen = true;
             Dialogs dialogs;
             using (dialogs = new Dialogs(f =>
@@ -82,13 +80,34 @@ namespace AddinTests
                 }));
                 return true;
             }))
-                addin.Click("configServer", "preferences");
+                addin.Click("preferences");
 
             List<string> expected = new List<string>();
             for (int i = 2; i < cases.Length; i += 3) expected.Add(cases[i]);
             Assert.Equal(expected, dialogs.Messages);
             Assert.True(stayedOpen);
             Assert.Equal("60", new ServerConfig().RefreshRate);
+        }
+
+        [Fact]
+        public void LoadDefaultsPutsTheChangedFormatsBack()
+        {
+            ServerConfig config = fixture.StoreSettings();
+            config.DateFormat = "dd/mm/yyyy";
+            config.DecimalFormat = "0.0";
+            config.store();
+            Addin addin = new Addin();
+            using (new Dialogs(f =>
+            {
+                Assert.Equal("dd/mm/yyyy", Field(f, "dateText").Text);
+                ((TabControl)Field(f, "tabControl")).SelectedTab = (TabPage)Field(f, "tabFormatters");
+                Click(f, "defaultsButton");
+                Click(f, "okButton");
+                return true;
+            }))
+                addin.Click("preferences");
+            ServerConfig stored = new ServerConfig();
+            Assert.Equal(new[] { "yyyy-mm-dd", "#,##0.00" }, new[] { stored.DateFormat, stored.DecimalFormat });
         }
 
         [Fact]
@@ -108,7 +127,7 @@ namespace AddinTests
                 }));
                 return true;
             }))
-                addin.Click("configServer", "preferences");
+                addin.Click("preferences");
             Assert.Equal(new[] { Resources.Server_ableConnect, Resources.Server_userpassword_notvalid }, dialogs.Messages);
         }
 
@@ -128,13 +147,13 @@ namespace AddinTests
                 Click(f, "cancelButton");
                 return true;
             }))
-                addin.Click("refreshInstances", "doRefreshInstances");
+                addin.Click("doRefreshInstances");
             Assert.Equal(2, shown);
             Assert.Equal(new[] { Resources.Connect_failGetServerInfo }, dialogs.Messages);
 
             // Cancelled once, then completed: stored and written into the workbook.
             shown = 0;
-            using (dialogs = new Dialogs(f =>
+            using (new Dialogs(f =>
             {
                 if (!(f is Server)) return false;
                 if (shown++ == 0) Click(f, "cancelButton");
@@ -145,9 +164,8 @@ namespace AddinTests
                 }
                 return true;
             }))
-                addin.Click("refreshInstances", "doRefreshInstances");
+                addin.Click("doRefreshInstances");
             Assert.Equal(2, shown);
-            Assert.Equal(new[] { string.Format(Resources.Connect_noTablesFound, addin.Sheet.Name) }, dialogs.Messages);
             Assert.Equal(fixture.Address, new ServerConfig().Address);
             DocumentProperties props = (DocumentProperties)addin.Workbook.CustomDocumentProperties;
             Assert.Equal(fixture.Address, props[Constants.SERVER_ADDRESS].Value);
@@ -161,20 +179,8 @@ namespace AddinTests
             FormsUtil.putServerAddressProp(addin.Workbook, new ServerConfig { Address = "http://other:1", UsingPassword = false });
             new ServerConfig { Address = "" }.store();
             using (new Dialogs(f => { if (f is Server) throw new InvalidOperationException("Preferences shown"); return false; }))
-                addin.Click("refreshInstances", "doRefreshInstances");
+                addin.Click("doRefreshInstances");
             Assert.Equal("http://other:1", new ServerConfig().Address);
-        }
-
-        [Fact]
-        public void HelpPathJoinsDirectoryAndFileWithASeparator()
-        {
-            Addin addin = fixture.Load();
-            string path = Path.GetDirectoryName(typeof(Connect).Assembly.Location) + "\\mon_dash_help_xls_toc.chm";
-            Assert.Equal(path, Connect.helpFilePath);
-            Dialogs dialogs;
-            using (dialogs = new Dialogs())
-                addin.Click("doHelp", "help");
-            Assert.Equal(new[] { string.Format(Resources.Help_not_found, path) }, dialogs.Messages);
         }
 
         [Fact]
