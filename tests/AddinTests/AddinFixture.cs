@@ -101,9 +101,10 @@ namespace AddinTests
         /// <summary>Clicks a ribbon button: the onAction the ribbon XML gives the id, once it and its menus are enabled.</summary>
         public void Click(string id)
         {
-            foreach (XElement e in Control(id).AncestorsAndSelf().Where(e => e.Attribute("id") != null))
+            XElement control = Control(id);
+            foreach (XElement e in control.AncestorsAndSelf().Where(e => e.Attribute("id") != null))
                 Assert.True(Enabled((string)e.Attribute("id")), (string)e.Attribute("id") + " is not enabled");
-            Call((string)Control(id).Attribute("onAction"), new RibbonControlStandIn(id));
+            Call((string)control.Attribute("onAction"), new RibbonControlStandIn(id));
         }
 
         public void Invalidate() { Invalidated++; }

@@ -202,12 +202,9 @@ namespace AddinTests
                 form.buttonOK_Click(null, null);
                 expected.Add(Resources.Instances_TitleInUse);
                 form.textTitle.Text = "New table";
-                foreach (string max in new[] { "15000" })
-                {
-                    form.textMax.Text = max;
-                    form.buttonOK_Click(null, null);
-                    expected.Add(Resources.Instances_max_invalid);
-                }
+                form.textMax.Text = "15000";
+                form.buttonOK_Click(null, null);
+                expected.Add(Resources.Instances_max_invalid);
 
                 form.comboFMetric.SelectedItem = Item(form.comboFMetric.Items, "Amount");
                 form.comboOperator.SelectedIndex = (int)DataFilter.fieldOperators.equals;

@@ -47,7 +47,6 @@ namespace AddinTests
             Assert.Equal(new[] { string.Format(Resources.Help_not_found, path) }, dialogs.Messages);
         }
 
-
         [Fact]
         public void AboutShowsTheProductTheVersionLineAndTheDescription()
         {
