@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 
 using System.Reflection;
@@ -267,7 +268,7 @@ namespace com.ibm.wbimonitor.addin.excel
             {
                 Logger.Error("Problem starting the auto refresh timer :" + e.Message + " \n" + e.StackTrace);
             }
-            Logger.Trace(" Timer started with autorefresh:"+serverConfig.AutoRefreshActive);
+            Logger.Trace(" Timer started with autorefresh:"+autoRefreshActive);
         }
 
         /// <summary>Implements the OnBeginShutdown method of the IDTExtensibility2 interface. Receives notification that the host application is being unloaded.</summary>
@@ -402,6 +403,7 @@ namespace com.ibm.wbimonitor.addin.excel
             ServerConfig config = new ServerConfig();
             Server dlg = new Server(config,this);
             dlg.ShowDialog();
+            dlg.Dispose();
             Logger.MethodEnd();
             
         }
@@ -1009,7 +1011,8 @@ namespace com.ibm.wbimonitor.addin.excel
             {
                 // Sheets can hold chart sheets; the as cast turns those into null.
                 Worksheet worksheet = enume.Current as Worksheet;
-                results.AddRange(findSheetInstances(showMessage,worksheet,false));
+                if (worksheet != null)
+                    results.AddRange(findSheetInstances(showMessage,worksheet,false));
             }
             return results;
 
@@ -1019,7 +1022,8 @@ namespace com.ibm.wbimonitor.addin.excel
         {
             List<Data.Instances> results = new List<Data.Instances>();
             CustomProperties props = sheet.CustomProperties;
-            IEnumerator en = props.GetEnumerator();
+            // A copy is enumerated: deleting from the live collection would skip the next property.
+            IEnumerator en = props.Cast<CustomProperty>().ToList().GetEnumerator();
             while (en.MoveNext())
             {
                 CustomProperty prop=(CustomProperty) en.Current;
@@ -1042,9 +1046,8 @@ namespace com.ibm.wbimonitor.addin.excel
                             string tableErr = String.Format(Resources.Connect_tableNotInSheet, instances.userTitle);
                             com.ibm.wbimonitor.addin.excel.Forms.Util.messageShow(tableErr, Resources.MessageBox_ERROR, MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }
-                        // The property is deleted while CustomProperties is still being
-                        // enumerated, so the table config is dropped for good once its ListObject
-                        // can no longer be found by title.
+                        // The table config is dropped for good once its ListObject can no longer
+                        // be found by title.
                         prop.Delete();
                     }
                     else
@@ -1114,7 +1117,8 @@ namespace com.ibm.wbimonitor.addin.excel
         {
             List<KPIConfig> results = new List<KPIConfig>();
             CustomProperties props = sheet.CustomProperties;
-            IEnumerator en = props.GetEnumerator();
+            // A copy is enumerated: deleting from the live collection would skip the next property.
+            IEnumerator en = props.Cast<CustomProperty>().ToList().GetEnumerator();
             while (en.MoveNext())
             {
                 CustomProperty prop = (CustomProperty)en.Current;
@@ -1138,7 +1142,7 @@ namespace com.ibm.wbimonitor.addin.excel
                             com.ibm.wbimonitor.addin.excel.Forms.Util.messageShow(tableErr, Resources.MessageBox_ERROR, MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }
                         // As with instances, a KPI config whose table is gone is deleted from the
-                        // sheet's custom properties during enumeration.
+                        // sheet's custom properties.
                         prop.Delete();
                     }
                     else
@@ -1317,6 +1321,11 @@ namespace com.ibm.wbimonitor.addin.excel
                         break;
                     }
                     Worksheet ws = enume.Current as Worksheet;
+                    // A chart sheet holds no tables.
+                    if (ws == null)
+                    {
+                        continue;
+                    }
 
                     // Only the sheet that was active at the start gets the active-cell check;
                     // other sheets are written even if their tables are selected.

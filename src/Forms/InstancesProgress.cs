@@ -151,7 +151,7 @@ namespace com.ibm.wbimonitor.addin.excel.Forms
             // and stop both workers. Its arguments are not used, so nulls are allowed.
             button1_Click(null, null);
          }
-         // The result stays true unless the user cancels or an error handler clears it.
+         // The result stays true unless the user cancels or a failure clears it.
          return result;
       }
 
@@ -177,8 +177,8 @@ namespace com.ibm.wbimonitor.addin.excel.Forms
         private void bw1_Completed(object sender, RunWorkerCompletedEventArgs e)
         {
             Logger.MethodStart();
-            // On error or cancel the form stays open, so the user sees the message. Only a clean
-            // finish closes it automatically.
+            // On error, cancel or a failure that work reported (result false) the form stays open,
+            // so the user sees the message. Only a clean finish closes it automatically.
             if (e.Error != null)
             {
                 MessageBox.Show(e.Error.Message);
@@ -187,7 +187,7 @@ namespace com.ibm.wbimonitor.addin.excel.Forms
             {
                 message.Text = Resources.MSG_Canceled;
             }
-            else
+            else if (result)
             {
                 message.Text = Resources.Instances_insertComplete;
                 Close();
@@ -359,9 +359,10 @@ namespace com.ibm.wbimonitor.addin.excel.Forms
         private void bw2_ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
             Logger.Trace("-- ProgressBar update:" + e.ProgressPercentage);
-            // This value is written without a range check. It relies on the bar's maximum still
-            // being the timeout while this worker runs.
-            progressBar1.Value = e.ProgressPercentage;
+            // A report queued before state 3 shrank the range to the row count is dropped, as
+            // assigning an out-of-range value to ProgressBar.Value throws.
+            if (e.ProgressPercentage <= progressBar1.Maximum)
+                progressBar1.Value = e.ProgressPercentage;
         }
         #endregion Background Workers
 
@@ -421,6 +422,7 @@ namespace com.ibm.wbimonitor.addin.excel.Forms
             if (outins == null)
             {
                Logger.Trace("Instances was null...server had a problem");
+               this.result = false;
                status = new Status();
                status.State = 5;
                 status.Message = Resources.ServerError;
@@ -541,6 +543,7 @@ namespace com.ibm.wbimonitor.addin.excel.Forms
          catch (Exception e1)
          {
             Logger.Error("Server access has had a problem: " + e1.Message + " \n" + e1.StackTrace);
+            this.result = false;
             status = new Status();
             status.State = 5;
             status.Message = Resources.ServerError;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using Microsoft.Office.Interop.Excel;
@@ -99,7 +100,8 @@ namespace com.ibm.wbimonitor.addin.excel.Forms {
         /// <param name="serverConfig">Object containing the server properties</param>
         public static void putServerAddressProp(Workbook workbook, ServerConfig serverConfig) {
             DocumentProperties docProperties = (Microsoft.Office.Core.DocumentProperties)workbook.CustomDocumentProperties;
-            System.Collections.IEnumerator enumerator = docProperties.GetEnumerator();
+            // A copy is enumerated: deleting from the live collection would skip the next property.
+            System.Collections.IEnumerator enumerator = docProperties.Cast<DocumentProperty>().ToList().GetEnumerator();
             while (enumerator.MoveNext()) { // iterate through DocumentProperties
                 DocumentProperty docProperty = (DocumentProperty)enumerator.Current;
                 String name = docProperty.Name;
@@ -164,10 +166,9 @@ namespace com.ibm.wbimonitor.addin.excel.Forms {
                 DocumentProperty docProperty = (DocumentProperty)enumerator.Current;
                 String name = docProperty.Name;
                 Logger.Trace("JSON property string for name: " + name + "\n" + docProperty.Value.ToString());
-                // Prefix match, so another key that begins with this base name is collected too;
-                // its suffix after the last underscore must parse as an int, or Int32.Parse
-                // throws.
-                if (name.StartsWith(propBaseName)) {
+                // Only the pieces of this base name (base_N) match, not those of another key
+                // that begins with it.
+                if (name.StartsWith(propBaseName) && name.LastIndexOf("_") == propBaseName.Length) {
                     Logger.Trace("match add to pieces list");
                     string propIx = name.Substring(name.LastIndexOf("_") + 1);
                     // Hashtable.Add throws on a duplicate index.
@@ -213,13 +214,14 @@ namespace com.ibm.wbimonitor.addin.excel.Forms {
                 return;
             }
             DocumentProperties docProperties = (Microsoft.Office.Core.DocumentProperties)workbook.CustomDocumentProperties;
-            System.Collections.IEnumerator enumerator = docProperties.GetEnumerator();
+            // A copy is enumerated: deleting from the live collection would skip the next piece.
+            System.Collections.IEnumerator enumerator = docProperties.Cast<DocumentProperty>().ToList().GetEnumerator();
             while (enumerator.MoveNext()) { // iterate through DocumentProperties
                 DocumentProperty docProperty = (DocumentProperty)enumerator.Current;
                 String name = docProperty.Name;
-                // Every property starting with the base name is removed first, so a shorter new
-                // value leaves no stale trailing pieces behind.
-                if (name.StartsWith(propBaseName)) {
+                // Every piece of the base name is removed first, so a shorter new value leaves no
+                // stale trailing pieces behind.
+                if (name.StartsWith(propBaseName) && name.LastIndexOf("_") == propBaseName.Length) {
                     Logger.Trace("removing property with JSON string :" + docProperty.Value.ToString());
                     docProperty.Delete();
                 }

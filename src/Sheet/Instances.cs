@@ -95,7 +95,8 @@ namespace com.ibm.wbimonitor.addin.excel.Sheet
             foreach (Worksheet sheetW in workbook.Worksheets)
             {
                 CustomProperties customProperties = sheetW.CustomProperties;
-                foreach (Microsoft.Office.Interop.Excel.CustomProperty prop in customProperties)
+                // A copy is enumerated: deleting from the live collection would skip the next property.
+                foreach (Microsoft.Office.Interop.Excel.CustomProperty prop in customProperties.Cast<Microsoft.Office.Interop.Excel.CustomProperty>().ToList())
                 {
                     String name = prop.Name;
                     // if starts with the monitor/instance prefix
@@ -125,11 +126,14 @@ namespace com.ibm.wbimonitor.addin.excel.Sheet
 
                             Logger.Trace("The worksheet is called " + sheetW.Name + " and the usertitle is " + instance.userTitle);
                             // If the user renamed the sheet, the sheet name becomes the table
-                            // title from here on.
+                            // title from here on, and the table and its saved setting follow it.
                             if (!sheetW.Name.Equals(instance.userTitle))
                             {
                                 // change the name by which the sheet is known to BIRT Monitor 
                                 instance.userTitle = sheetW.Name;                            
+                                table.Name = sheetW.Name;
+                                prop.Name = Constants.INSTANCES_PROP + sheetW.Name;
+                                prop.Value = instance.getPropString();
                             }
 
                             instances.Add(instance);
@@ -656,12 +660,14 @@ namespace com.ibm.wbimonitor.addin.excel.Sheet
                 bw = new BackgroundWorker();
                 bw.DoWork += new DoWorkEventHandler(bw_doWork);
                 bw.RunWorkerCompleted += new RunWorkerCompletedEventHandler(bw_completed);
+                bw.WorkerSupportsCancellation = true;
                 // The first page is fetched on a background worker at once; page then points to
-                // the next page to request.
+                // the next page to request. The status is RUNNING before the worker starts, so a
+                // fetch that completes at once still moves it to COMPLETE.
                 bw_page = page++;
                 bw_pageSize = pageSize;
+                worker_status = RUNNING;
                 bw.RunWorkerAsync("Get first instances");
-                worker_status = RUNNING;                
             }
 
             while (!runLoopFinished)
@@ -713,8 +719,8 @@ namespace com.ibm.wbimonitor.addin.excel.Sheet
                         bw.WorkerSupportsCancellation = true;
                         bw_page = page++;
                         bw_pageSize = pageSize;
-                        bw.RunWorkerAsync("Get page " + bw_page + " instances");
                         worker_status = RUNNING;
+                        bw.RunWorkerAsync("Get page " + bw_page + " instances");
                     }                    
                 }
                 else

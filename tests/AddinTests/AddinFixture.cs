@@ -141,7 +141,8 @@ namespace AddinTests
                 {
                     string text = MessageText(form);
                     if (text != null) Messages.Add(text);
-                    if (!handler(form) && text != null) form.Close();
+                    // A box shown by a worker thread is closed on that thread.
+                    if (!handler(form) && text != null) form.BeginInvoke((Action)form.Close);
                 }
                 catch (Exception ex) { Errors.Add(ex); form.Close(); }
             }

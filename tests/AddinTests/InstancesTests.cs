@@ -26,14 +26,30 @@ namespace AddinTests
             return items.Cast<DisplayName>().First(dn => dn.dataName == dataName);
         }
 
-        /// <summary>Clicks Get Instances and hands the form, once shown, to fill; fill ends with OK.</summary>
+        /// <summary>Clicks Get Instances and hands the form, once shown, to fill; fill ends with OK.
+        /// fill runs after the tick, so the message boxes it leads to are answered too. A progress
+        /// form left open once its worker is done is closed, and its message added to the messages.</summary>
         internal static Dialogs GetInstances(Addin addin, Action<Forms.Instances> fill)
         {
-            Dialogs dialogs = new Dialogs(f =>
+            Dialogs dialogs = null;
+            dialogs = new Dialogs(f =>
             {
                 Forms.Instances form = f as Forms.Instances;
-                if (form != null) fill(form);
-                return form != null;
+                if (form != null) form.BeginInvoke(fill, form);
+                Forms.InstancesProgress progress = f as Forms.InstancesProgress;
+                if (progress == null) return form != null;
+                Func<string, object> field = name => typeof(Forms.InstancesProgress)
+                    .GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(progress);
+                System.ComponentModel.BackgroundWorker worker = (System.ComponentModel.BackgroundWorker)field("backgroundWorker1");
+                System.ComponentModel.RunWorkerCompletedEventHandler left = (s, e) => progress.BeginInvoke((Action)(() =>
+                {
+                    if (!progress.Visible) return;
+                    dialogs.Messages.Add(((Label)field("message")).Text);
+                    progress.Close();
+                }));
+                if (worker.IsBusy) worker.RunWorkerCompleted += left;
+                else left(null, null);
+                return true;
             });
             addin.Click("getInstances");
             return dialogs;
@@ -107,11 +123,13 @@ namespace AddinTests
             table.ListColumns.Add(Type.Missing).Name = "Note";
             Excel.Range note = (Excel.Range)table.Range.Worksheet.Cells[table.Range.Row + 1, table.Range.Column + 4];
             note.Value2 = "call back";
+            // The user renames the sheet: its name becomes the table's title.
+            table.Range.Worksheet.Name = "Renamed";
 
             using (GetInstances(addin, form =>
             {
                 form.radioUpdate.Checked = true;
-                form.comboTables.SelectedItem = "To update";
+                form.comboTables.SelectedItem = "Renamed";
                 Assert.Contains(form.listToList.Items.Cast<DisplayName>(), dn => dn.type == "USER" && dn.displayName == "Note");
                 form.listToList.ClearSelected();
                 form.listToList.SelectedItem = Item(form.listToList.Items, "Amount");
@@ -122,12 +140,17 @@ namespace AddinTests
                 form.buttonOK_Click(null, null);
             })) { }
 
-            table = Table(addin, "To update");
+            table = Table(addin, "Renamed");
             Assert.Equal(new[] { Resources.Alerts_instanceid, "Order ID", "Customer", "Note", "Region" },
                 table.ListColumns.Cast<Excel.ListColumn>().Select(c => c.Name));
             Assert.Equal("call back", Column(table, "Note")[0]);
             Assert.Equal("America", Column(table, "Region")[0]);
             Assert.Equal(12, table.ListRows.Count);
+            using (Dialogs dialogs = new Dialogs())
+            {
+                addin.Click("doRefreshInstances");
+                Assert.Empty(dialogs.Messages);
+            }
         }
 
         [Fact]
@@ -184,6 +207,22 @@ namespace AddinTests
                 config.PageSize = pageSize;
                 config.store();
             }
+        }
+
+        [Fact]
+        public void AnInsertThatFailsLeavesTheProgressFormOpenWithTheProblem()
+        {
+            Addin addin = fixture.Load();
+            // A sheet cannot be named with a slash, so the insert fails.
+            Dialogs dialogs;
+            using (dialogs = GetInstances(addin, form =>
+            {
+                Choose(form, "Q1/2024", "OrderID");
+                form.buttonOK_Click(null, null);
+            })) { }
+            Assert.Equal(2, dialogs.Messages.Count);
+            Assert.StartsWith(Resources.Instances_errorInsertInstances.Substring(0, 20), dialogs.Messages[0]);
+            Assert.Equal(Resources.Instances_problemWorksheet, dialogs.Messages[1]);
         }
 
         [Fact]
@@ -253,16 +292,28 @@ namespace AddinTests
         }
 
         [Fact]
-        public void ASavedInstancesTablePropertyWhoseTableIsGoneIsDropped()
+        public void ASavedInstancesTablePropertyWhoseTableIsGoneIsDroppedAndTheNextTableRefreshed()
         {
             Addin addin = fixture.Load();
-            addin.Sheet.CustomProperties.Add(Constants.INSTANCES_PROP + "Gone", new com.ibm.wbimonitor.addin.excel.Data.Instances { userTitle = "Gone" }.getPropString());
+            using (GetInstances(addin, form =>
+            {
+                Choose(form, "Kept", "OrderID", "Customer");
+                form.buttonOK_Click(null, null);
+            })) { }
+            Excel.CustomProperties props = addin.Sheet.CustomProperties;
+            Excel.CustomProperty kept = props[1];
+            string saved = (string)kept.Value;
+            kept.Delete();
+            props.Add(Constants.INSTANCES_PROP + "Gone", new com.ibm.wbimonitor.addin.excel.Data.Instances { userTitle = "Gone" }.getPropString());
+            props.Add(Constants.INSTANCES_PROP + "Kept", saved);
+            Excel.ListObject table = Table(addin, "Kept");
+            ((Excel.Range)table.Range.Worksheet.Cells[table.Range.Row + 1, table.Range.Column + 2]).Value2 = "changed";
             using (Dialogs dialogs = new Dialogs())
             {
                 addin.Click("doRefreshInstances");
-                Assert.Equal(string.Format(Resources.Connect_tableNotInSheet, "Gone"), dialogs.Messages.First());
+                Assert.Equal(new[] { string.Format(Resources.Connect_tableNotInSheet, "Gone") }, dialogs.Messages);
             }
-            Assert.Empty(addin.Connect.findSheetInstances(false, addin.Sheet, true));
+            Assert.Equal("Globex", Column(table, "Customer")[0]);
             foreach (Microsoft.Office.Interop.Excel.CustomProperty prop in addin.Sheet.CustomProperties)
                 Assert.NotEqual(Constants.INSTANCES_PROP + "Gone", prop.Name);
         }

@@ -150,5 +150,18 @@ namespace Microsoft.Office.Interop.Excel
                 return found ?? throw new COMException("No item " + index);
             }
         }
+
+        /// <summary>Enumerates by index over the live list, as a COM collection does: deleting the
+        /// current item moves the next one into its place, and the enumeration then skips it.</summary>
+        internal static IEnumerator Live<T>(List<T> list) where T : class
+        {
+            for (int i = 0; ; i++)
+            {
+                T item;
+                lock (Worksheet.Gate) item = i < list.Count ? list[i] : null;
+                if (item == null) yield break;
+                yield return item;
+            }
+        }
     }
 }

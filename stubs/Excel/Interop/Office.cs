@@ -55,7 +55,7 @@ namespace Microsoft.Office.Core
             }
         }
 
-        public IEnumerator GetEnumerator() { lock (Worksheet.Gate) return list.ToArray().GetEnumerator(); }
+        public IEnumerator GetEnumerator() => Com.Live(list);
     }
 
     public class DocumentProperty

@@ -166,7 +166,7 @@ namespace Microsoft.Office.Interop.Excel
             }
         }
 
-        public IEnumerator GetEnumerator() { lock (Worksheet.Gate) return list.ToArray().GetEnumerator(); }
+        public IEnumerator GetEnumerator() => Com.Live(list);
     }
 
     public class CustomProperty
@@ -175,7 +175,7 @@ namespace Microsoft.Office.Interop.Excel
 
         internal CustomProperty(CustomProperties owner, string name, object value) { this.owner = owner; Name = name; Value = value; }
 
-        public string Name { get; }
+        public string Name { get; set; }
         public object Value { get; set; }
 
         public void Delete() { lock (Worksheet.Gate) owner.list.Remove(this); }
