@@ -103,7 +103,21 @@ namespace com.ibm.wbimonitor.addin.excel.Data
             Logger.Trace("Server Address:" + uri);
             Stream responseStream = Util.PostToServer(uri, serverConfig.Username, serverConfig.Password,
                 Util.ToJsonString(updates.alertSubscriptions), Constants.PUT_METHOD, serverConfig.Timeout);
-            if (responseStream != null) responseStream.Close();
+            // A missing response or an error reply is thrown, so the caller does not report success.
+            if (responseStream == null)
+            {
+                Logger.MethodEndAbort();
+                throw new Exception("Unable to update the alert subscriptions");
+            }
+            string responseContent = new StreamReader(responseStream).ReadToEnd();
+            responseStream.Close();
+            if (responseContent.IndexOf("{\"Error") == 0)
+            {
+                Error errorMessage = new DataContractJsonSerializer(typeof(Error)).ReadObject(
+                    new MemoryStream(encoding.GetBytes(responseContent))) as Error;
+                Logger.MethodEndAbort();
+                throw new Exception(errorMessage.error);
+            }
             Logger.MethodEnd();
         }
 
@@ -239,7 +253,7 @@ namespace com.ibm.wbimonitor.addin.excel.Data
         {
             Logger.MethodStart();
             // call the server REST with user and password in url
-            string query = serverConfig.Address + Constants.REST_USERS + "/?filter=" + filter + "&locale="
+            string query = serverConfig.Address + Constants.REST_USERS + "/?filter=" + Uri.EscapeDataString(filter) + "&locale="
                 + Connect.locale;
             if (serverConfig.Username != null) query += "&userid=" + serverConfig.Username;
             Uri uri = new Uri(query);

@@ -92,7 +92,8 @@ namespace com.ibm.wbimonitor.addin.excel.Data
                 }
 
                 Logger.Trace(" Alert Filter: working with value:" + alertValue);
-                // A missing field, a null value or a null filter value passes only isNull.
+                // With a missing field, a null value or no filter value, isNull passes an empty
+                // value and notNull a non-empty one; every other operator fails.
                 if (alertValue != null && this.matching != null)
                 {
                     string filterMatchingValue = this.matching;
@@ -189,11 +190,11 @@ namespace com.ibm.wbimonitor.addin.excel.Data
                 {
                     if (fieldOperator == (int)fieldOperators.isNull)
                     {
-                        result = true;
+                        result = String.IsNullOrEmpty(alertValue);
                     }
                     else
                     {
-                        result = false;
+                        result = fieldOperator == (int)fieldOperators.notNull && !String.IsNullOrEmpty(alertValue);
                     }
                 }
             }

@@ -255,7 +255,7 @@ namespace com.ibm.wbimonitor.addin.excel.Data
                     break;
                 case WebExceptionStatus.ServerProtocolViolation:
                     Logger.Trace("Server Protocol Violation. Server address: " + this.serverConfig.Address);
-                    if (this.serverConfig.NonUriAddress.IndexOf("//") > 2)
+                    if (this.serverConfig.NonUriAddress != null && this.serverConfig.NonUriAddress.IndexOf("//") > 2)
                     {
                         String protocol = this.serverConfig.NonUriAddress.Substring(0, this.serverConfig.NonUriAddress.IndexOf("//") - 1);
                         messageText = Properties.Resources.Server_connect_protocol;

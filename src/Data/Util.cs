@@ -75,6 +75,8 @@ namespace com.ibm.wbimonitor.addin.excel.Data
                 if (wex.Response != null && wex.Response is HttpWebResponse) {
                     HttpWebResponse hresp = wex.Response as HttpWebResponse;
                     httpStatus = hresp.StatusCode;
+                    // Only the status is read; closing the response releases its connection.
+                    hresp.Close();
                 }
             }
             catch (Exception ex)
@@ -167,14 +169,14 @@ namespace com.ibm.wbimonitor.addin.excel.Data
          UTF8Encoding encoding = new UTF8Encoding();
          byte[] byteArray = encoding.GetBytes(parms);
          request.ContentLength = byteArray.Length;
-         // ContentLength must be set before the request stream is opened, and the body must be
-         // fully written and closed before GetResponse is called.
-         Stream dataStream = request.GetRequestStream();
-         dataStream.Write(byteArray, 0, byteArray.Length);
-         dataStream.Close();
          WebResponse response = null;
          try
          {
+            // ContentLength must be set before the request stream is opened, and the body must be
+            // fully written and closed before GetResponse is called. An unreachable server fails
+            // here, and is reported below like any other failed request.
+            using (Stream dataStream = request.GetRequestStream())
+               dataStream.Write(byteArray, 0, byteArray.Length);
             response = request.GetResponse();
             Stream responseFromServer = response.GetResponseStream();
             Logger.MethodEnd();

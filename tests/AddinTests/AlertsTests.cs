@@ -184,6 +184,9 @@ namespace AddinTests
             // sorted by name, each row still sends its own subscription's choices
             Assert.Equal(new[] { "LateDelivery:False,True,False,False", "BigOrder:False,False,True,False", "TicketWaiting:False,False,True,True" },
                 Access("admin").getAlertsSubscriptionsFromServer().alertSubscriptions.Select(s => s.id + ":" + string.Join(",", s.email, s.pager, s.dashboard, s.cell)));
+            // A subscription the server no longer has: its error reaches the caller.
+            AlertSubscriptionsUpdate gone = new AlertSubscriptionsUpdate { alertSubscriptions = new List<AlertSubscriptionUpdate> { new AlertSubscriptionUpdate { id = "Gone" } } };
+            Assert.Contains("Gone", Assert.ThrowsAny<Exception>(() => Access("admin").updateAlertSubscriptions(gone)).Message);
         }
 
         [Fact]
@@ -281,6 +284,9 @@ namespace AddinTests
         [InlineData("contextid", DataFilter.fieldOperators.isNull, "", false, true)]
         [InlineData("contextid", DataFilter.fieldOperators.notNull, "", false, false)]
         [InlineData("subject", DataFilter.fieldOperators.notNull, "", false, true)]
+        // saved without a filter value
+        [InlineData("subject", DataFilter.fieldOperators.isNull, null, false, false)]
+        [InlineData("subject", DataFilter.fieldOperators.notNull, null, false, true)]
         public void DataFilterApplyOperators(string field, DataFilter.fieldOperators op, string value, bool caseSensitive, bool passes)
         {
             DataFilter filter = new DataFilter { fieldName = field, fieldOperator = (int)op, matching = value, caseSensitive = caseSensitive,

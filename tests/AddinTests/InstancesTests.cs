@@ -90,7 +90,7 @@ namespace AddinTests
                 Choose(form, "Europe Q1", "OrderID", "Region", "Created");
                 form.comboFMetric.SelectedItem = Item(form.comboFMetric.Items, "Region");
                 form.comboOperator.SelectedIndex = (int)DataFilter.fieldOperators.equals;
-                form.textValues.Text = "europe";
+                form.textValues.Text = "europe\r\nÜbersee";
                 form.buttonAddFilter_Click(null, null);
                 form.comboTType.SelectedIndex = (int)MetricTimeFilter.types.fixedInterval;
                 form.dateFrom.Value = new DateTime(2024, 1, 1);
@@ -107,6 +107,7 @@ namespace AddinTests
             MonitorContextMetrics saved = Forms.Util.getInstanceFilters(new MonitorContextMetrics
                 { modelid = "OrderModel", versionid = "20240115093000", mcid = "Order" }, addin.Workbook);
             Assert.Equal("Region", saved.dataFilters.Single().fieldName);
+            Assert.Equal(new[] { "europe", "Übersee" }, saved.dataFilters.Single().matchingCriteria);
             Assert.Equal(MetricTimeFilter.types.fixedInterval, saved.metricTimeFilter.type);
         }
 
@@ -229,7 +230,8 @@ namespace AddinTests
         public void FormRefusesTitleInUseMaximumOutOfBoundsValuesOfAnotherTypeAndBadDurations()
         {
             Addin addin = fixture.Load();
-            Forms.Instances form = new Forms.Instances(new ModelAccess(new ServerConfig()), new com.ibm.wbimonitor.addin.excel.Sheet.Instances(addin.Workbook));
+            ModelAccess modelAccess = new ModelAccess(new ServerConfig());
+            Forms.Instances form = new Forms.Instances(modelAccess, new com.ibm.wbimonitor.addin.excel.Sheet.Instances(addin.Workbook));
             TreeNode order = form.treeContexts.Nodes[0].Nodes[0].Nodes[0];
             form.treeContexts_AfterSelect(null, new TreeViewEventArgs(order));
             form.listAvailable.SelectedItem = Item(form.listAvailable.Items, "OrderID");
@@ -285,6 +287,11 @@ namespace AddinTests
             {
                 form.buttonOK_Click(null, null);
                 Assert.Equal(new[] { Resources.Instances_noInstancesReturned }, dialogs.Messages);
+                // With the server gone, the filtered request (a POST) says so.
+                modelAccess.serverConfig.Address = "http://localhost:1";
+                form.buttonOK_Click(null, null);
+                Assert.Equal(new[] { Resources.Instances_noInstancesReturned, Resources.ERROR_getServerResponse }, dialogs.Messages);
+                modelAccess.serverConfig.Address = fixture.Address;
             }
             Assert.Equal(1, addin.Workbook.Worksheets.Count);
             form.treeContexts_AfterSelect(null, new TreeViewEventArgs(order));
