@@ -133,6 +133,14 @@ namespace com.ibm.wbimonitor.addin.excel.Forms
 
             // Kept as typed (NonUriAddress); Address puts http:// in front when no scheme is given.
             serverConfig.Address = address;
+            // An address that makes no URI (a port that is not a number, say) is refused like a
+            // missing one: every request to the server builds its URI from it.
+            Uri uri;
+            if (!Uri.TryCreate(serverConfig.Address, UriKind.Absolute, out uri))
+            {
+                Util.messageShow(Resources.Server_addressRequired, Resources.MessageBox_ERROR, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
+            }
             serverConfig.Username = userText.Text;
             serverConfig.Password = passwordText.Text;
             serverConfig.UsingPassword = userText.Text.Length > 0;

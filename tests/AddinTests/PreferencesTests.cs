@@ -61,7 +61,8 @@ namespace AddinTests
             Addin addin = fixture.Load();
             string timeout = Resources.Server_Timeout + " " + Resources.Server_notRange_1_300;
             string refresh = Resources.Server_Refresh_interval + " " + Resources.Server_notRange_1_1440;
-            string[] cases = { "timeoutText", "301", timeout, "refreshText", "1441", refresh, "pageSizeText", "5001", Resources.Server_Pagesize_1_5000 };
+            string[] cases = { "timeoutText", "301", timeout, "refreshText", "1441", refresh, "pageSizeText", "5001", Resources.Server_Pagesize_1_5000,
+                "addressText", "localhost:91x2", Resources.Server_addressRequired };
             bool stayedOpen = true;
             Dialogs dialogs;
             using (dialogs = new Dialogs(f =>
