@@ -141,17 +141,17 @@ namespace com.ibm.wbimonitor.addin.excel.Sheet
                           
                             if (sheetW.Equals(activeSheet))
                             {
-                                Microsoft.Office.Interop.Excel.Range x1 = table.Range;
-                                Microsoft.Office.Interop.Excel.Range x2 = sheetW.Application.ActiveCell;
-                                Microsoft.Office.Interop.Excel.Range x3 = sheetW.Application.Intersect(
-                                       x1, x2,
+                                Microsoft.Office.Interop.Excel.Range tableRange = table.Range;
+                                Microsoft.Office.Interop.Excel.Range activeCell = sheetW.Application.ActiveCell;
+                                Microsoft.Office.Interop.Excel.Range overlap = sheetW.Application.Intersect(
+                                       tableRange, activeCell,
                                        missing, missing, missing, missing, missing, missing, missing,
                                        missing, missing, missing, missing, missing, missing, missing,
                                        missing, missing, missing, missing, missing, missing, missing,
                                        missing, missing, missing, missing, missing, missing, missing);
                                 // The table counts as in use when the active cell is inside it;
                                 // the user is warned and the instance is marked inUse.
-                                if (x3 != null)
+                                if (overlap != null)
                                 {
                                     string message = string.Format(Properties.Resources.Connect_tableInUse, instance.userTitle).Replace("\\n", "\n");
                                     Forms.Util.messageShow(message, Properties.Resources.MessageBox_ERROR, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Stop);
@@ -261,8 +261,7 @@ namespace com.ibm.wbimonitor.addin.excel.Sheet
         public bool updateInstancesToSheet(Data.Instances instances)
         {
             sheet = instances.sheet;
-            bool success = updateInstancesToSheet(instances, true, false, null);
-            return success;
+            return updateInstancesToSheet(instances, true, false, null);
         }
 
         public void refreshInstancesToSheet(Data.Instances instances)
@@ -450,9 +449,8 @@ namespace com.ibm.wbimonitor.addin.excel.Sheet
 
             instances.localized = false;
             long startTicks;
-            Data.Instances localInstances = instances;
             startTicks = DateTime.Now.ToUniversalTime().Ticks;
-            localInstances.lastUpdate = startTicks;   
+            instances.lastUpdate = startTicks;   
             
             // change the wait status to started
             String name = "insert";
@@ -512,9 +510,8 @@ namespace com.ibm.wbimonitor.addin.excel.Sheet
                 colOffset = 2;
             int count = 1;
             // get the valuesOffsets
-            foreach (Data.DisplayName metricDisplay in instances.userMetricNames)
+            foreach (Data.DisplayName metric in instances.userMetricNames)
             {
-                Data.DisplayName metric = metricDisplay;
                 // The indexes are reset before each match so values from an earlier run are not
                 // kept when a metric is no longer on the server or in the table.
                 metric.dataIndex = -1;
@@ -565,10 +562,9 @@ namespace com.ibm.wbimonitor.addin.excel.Sheet
             // increment each column by the "column offset" == 1 or 2 for Instance Version
             count = 1;
 
-            foreach (Data.DisplayName metricDisplay in instances.userMetricNames)
+            foreach (Data.DisplayName metric in instances.userMetricNames)
             {
 
-                Data.DisplayName metric = metricDisplay;
 
 
                 // check if the metric has a column, and if not then add one
@@ -607,18 +603,17 @@ namespace com.ibm.wbimonitor.addin.excel.Sheet
 
                     // formatters for newly added colums is the widget 
                     Range widget = sheet.Cells[r.Row + 1, r.Column] as Range;
-                    int valueOffset = formatRange(metric, widget);
+                    int columnWidth = formatRange(metric, widget);
                     // adjust the widths
-                    if (valueOffset > 0)
-                        r.ColumnWidth = valueOffset;
+                    if (columnWidth > 0)
+                        r.ColumnWidth = columnWidth;
                     Logger.Trace(name + ": Metric:" + metric.dataName + " has been inserted using column:" + metric.columnIndex);
                 }
                 count++;
 
             }
-            foreach (Data.DisplayName metricDisplay in instances.userMetricNames)
+            foreach (Data.DisplayName metric in instances.userMetricNames)
             {
-                Data.DisplayName metric = metricDisplay;
                 // Widths read from existing columns before the insert are set again here, since
                 // adding columns to the table can change them.
                 if (metric.width != null)
@@ -729,7 +724,7 @@ namespace com.ibm.wbimonitor.addin.excel.Sheet
                     useInstances = instances;
                 }
 
-                foreach (Data.Instance metricInstances in useInstances.instances)
+                foreach (Data.Instance metricInstance in useInstances.instances)
                 {
                     if (currentInstance > maxInstances)
                     {
@@ -767,8 +762,8 @@ namespace com.ibm.wbimonitor.addin.excel.Sheet
                         // instance id can fill several rows.
                         if (instances.allVersions)
                         {
-                            if (Util.Util.GetStringValue(sheet.Cells[listRow, listColumn]).Equals(metricInstances.instanceid)
-                                && Util.Util.GetStringValue(sheet.Cells[listRow, listColumn + 1]).Equals("" + metricInstances.version))
+                            if (Util.Util.GetStringValue(sheet.Cells[listRow, listColumn]).Equals(metricInstance.instanceid)
+                                && Util.Util.GetStringValue(sheet.Cells[listRow, listColumn + 1]).Equals("" + metricInstance.version))
                             {
                                 records[k] = true;
                                 foundInTable = true;
@@ -776,7 +771,7 @@ namespace com.ibm.wbimonitor.addin.excel.Sheet
                         }
                         else
                         {
-                            if (Util.Util.GetStringValue(sheet.Cells[listRow, listColumn]).Equals(metricInstances.instanceid))
+                            if (Util.Util.GetStringValue(sheet.Cells[listRow, listColumn]).Equals(metricInstance.instanceid))
                             {
                                 records[k] = true;
                                 foundInTable = true;
@@ -788,7 +783,7 @@ namespace com.ibm.wbimonitor.addin.excel.Sheet
                         StringBuilder sb = new StringBuilder();
                         sb.Append(name);
                         sb.Append(": Instancesid:");
-                        sb.Append(metricInstances.instanceid);
+                        sb.Append(metricInstance.instanceid);
                         Logger.Trace(sb.ToString());
                     }
                     // sheetRow is the write position on a fresh insert, starting at row 8 just
@@ -812,14 +807,14 @@ namespace com.ibm.wbimonitor.addin.excel.Sheet
                         }
 
                         Excel.Range instanceid = sheet.Cells[listRowInsert, listColumnInsert] as Excel.Range;
-                        instanceid.Value2 = metricInstances.instanceid;
+                        instanceid.Value2 = metricInstance.instanceid;
 
                         if (instances.allVersions)
                         {
                             Excel.Range version = sheet.Cells[listRowInsert, listColumnInsert + 1] as Excel.Range;
                             if (localized)
                                 version.NumberFormat = "##############"; // since setting localized to "#" does no harm
-                            version.Value2 = metricInstances.version;
+                            version.Value2 = metricInstance.version;
                         }
 
                     }
@@ -837,9 +832,8 @@ namespace com.ibm.wbimonitor.addin.excel.Sheet
                         }
                     }
 
-                    foreach (Data.DisplayName metricDisplay in instances.userMetricNames)
+                    foreach (Data.DisplayName metric in instances.userMetricNames)
                     {
-                        Data.DisplayName metric = metricDisplay;
                         // User columns and metrics with no table column (columnIndex < 1) or no
                         // server value (dataIndex < 0) are skipped, so values the user typed in
                         // those cells are kept.
@@ -850,11 +844,11 @@ namespace com.ibm.wbimonitor.addin.excel.Sheet
                         // columnIndex counts from 1 within the table, so the sheet column is the
                         // table's first column plus columnIndex - 1. With the table in column B
                         // (2) and columnIndex 3, the value goes to column D (4).
-                        int valueOffset = listColumnInsert + metric.columnIndex - 1;
+                        int valueColumn = listColumnInsert + metric.columnIndex - 1;
                         try
                         {
-                            string value = metricInstances.values.ElementAt(metric.dataIndex);
-                            Excel.Range valueCell = (Excel.Range)sheet.Cells[listRowInsert, valueOffset];
+                            string value = metricInstance.values.ElementAt(metric.dataIndex);
+                            Excel.Range valueCell = (Excel.Range)sheet.Cells[listRowInsert, valueColumn];
                             // only change formatters for new data
                             if (localized)
                             {
@@ -945,11 +939,11 @@ namespace com.ibm.wbimonitor.addin.excel.Sheet
         {
             int rowDisplay = rowStart;
             int columnDisplay = columnStart;
-            Excel.Range heading_InstanceName = sheet.Cells[rowDisplay, columnDisplay++] as Excel.Range;
-            heading_InstanceName.Value2 = Properties.Resources.Alerts_instanceid;
+            Excel.Range heading_InstanceId = sheet.Cells[rowDisplay, columnDisplay++] as Excel.Range;
+            heading_InstanceId.Value2 = Properties.Resources.Alerts_instanceid;
             // The instance id column is hidden but must stay first; update and refresh match rows
             // on it.
-            heading_InstanceName.EntireColumn.Hidden = true;
+            heading_InstanceId.EntireColumn.Hidden = true;
            
             if (instances.allVersions)
             {
@@ -958,24 +952,23 @@ namespace com.ibm.wbimonitor.addin.excel.Sheet
                 heading_Version.EntireColumn.ColumnWidth = 16;
                 heading_Version.EntireColumn.Hidden = true;
             }
-            foreach (Data.DisplayName metricDisplay in instances.userMetricNames)
+            foreach (Data.DisplayName metric in instances.userMetricNames)
             {
 
-                Data.DisplayName metric = metricDisplay;
                 sheet.Cells[rowDisplay, columnDisplay] = metric.displayName;
                 Excel.Range widget = sheet.Cells[rowDisplay + 1, columnDisplay++] as Excel.Range;
                 // formatters for metric columns is the value
-                int valueOffset = formatRange(metric, widget);
+                int columnWidth = formatRange(metric, widget);
                 // adjust the widths
-                if (valueOffset > 0)
-                    widget.ColumnWidth = valueOffset;
+                if (columnWidth > 0)
+                    widget.ColumnWidth = columnWidth;
             }
 
             // A value in the first data row gives the new table a data row, so formats and widths
             // can be applied under the headers.
-            sheet.Cells[rowDisplay + 1, (int)columnStart] = 0; // force a message
+            sheet.Cells[rowDisplay + 1, columnStart] = 0; // force a message
             // format the table
-            Excel.Range range = sheet.Cells[(int)rowStart, (int)columnStart] as Excel.Range;
+            Excel.Range range = sheet.Cells[rowStart, columnStart] as Excel.Range;
             // The table covers the header row plus one data row, across every column written
             // above.
             range = range.get_Resize(2, columnDisplay - columnStart);
@@ -1004,8 +997,8 @@ namespace com.ibm.wbimonitor.addin.excel.Sheet
                 Logger.Error(" Table style TableStyleMedium2 not found, not styling this table");
             }
             // make the header row static
-            Excel.Range range3 = sheet.Cells[7, 1] as Excel.Range; ; // 8 is the first row of data
-            Excel.Range entireRow = range3.EntireRow;
+            Excel.Range freezeCell = sheet.Cells[7, 1] as Excel.Range; // 8 is the first row of data
+            Excel.Range entireRow = freezeCell.EntireRow;
             entireRow.Activate();
             foreach (Excel.Window item in workbook.Windows)
             {

@@ -51,9 +51,7 @@ namespace com.ibm.wbimonitor.addin.excel.Util
             {
                 // Value2 returns raw values, so dates come back as serial numbers and currency as
                 // plain doubles, converted to text under the en-US culture.
-                string value = selectedRangeCell.Cells.Value2.ToString();
-
-                return value;
+                return selectedRangeCell.Cells.Value2.ToString();
             }
         }
         public static readonly string COPYRIGHT = "Copyright IBM Corporation 2008.";
