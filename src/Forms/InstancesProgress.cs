@@ -287,9 +287,9 @@ namespace com.ibm.wbimonitor.addin.excel.Forms
 
             try
             {
-                bool aboutDone = true;
+                bool keepRunning = true;
                 int loop = 0;  
-                while (aboutDone)
+                while (keepRunning)
                 {
                     Logger.Trace(" -- top of loop " + loop);
 
@@ -579,8 +579,7 @@ namespace com.ibm.wbimonitor.addin.excel.Forms
       {
           get
           {
-              CreateParams p = new CreateParams();
-              p = base.CreateParams;
+              CreateParams p = base.CreateParams;
               p.ClassStyle = p.ClassStyle | 512;
               return p;            
           }
