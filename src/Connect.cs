@@ -294,7 +294,7 @@ namespace com.ibm.wbimonitor.addin.excel
         }
 
         /// <summary>
-        /// Implements the IRibbonExtensibility method of the IDRibbonExtensibility interface.
+        /// Implements the GetCustomUI method of the IRibbonExtensibility interface.
         /// Returns the Ribbon XML for the Extensibility.
         /// </summary>
         /// <param name="RibbonID">Name of the ribbon associated with this Extensibility object</param>
@@ -418,8 +418,8 @@ namespace com.ibm.wbimonitor.addin.excel
             if (helpFilePath != null && helpFilePath.Length > 0 && File.Exists(helpFilePath))
             {
                 // ShowHelp needs a parent control, and the add-in has no form of its own here.
-                Control blah = new Control();    
-                Help.ShowHelp(blah, helpFilePath, HelpNavigator.Topic);
+                Control helpParent = new Control();
+                Help.ShowHelp(helpParent, helpFilePath, HelpNavigator.Topic);
             }
             else
             {
@@ -475,7 +475,7 @@ namespace com.ibm.wbimonitor.addin.excel
             {
                 ModelAccess accessor = new ModelAccess(serverConfig);
                 com.ibm.wbimonitor.addin.excel.Sheet.Instances sheet = new com.ibm.wbimonitor.addin.excel.Sheet.Instances(workbook);
-                Forms.Instances info = com.ibm.wbimonitor.addin.excel.Forms.Instances.ShowTheForm(accessor, sheet);
+                com.ibm.wbimonitor.addin.excel.Forms.Instances.ShowTheForm(accessor, sheet);
 
             }
             catch (Exception e)
@@ -843,7 +843,7 @@ namespace com.ibm.wbimonitor.addin.excel
                 KPIAccess accessor = new KPIAccess(serverConfig);
                 com.ibm.wbimonitor.addin.excel.Sheet.KPIs sheetWork = new com.ibm.wbimonitor.addin.excel.Sheet.KPIs(workbook, sheet);
                 accessor.getKPIsFromServer();
-                com.ibm.wbimonitor.addin.excel.Forms.KPIs info = com.ibm.wbimonitor.addin.excel.Forms.KPIs.ShowTheForm(accessor, sheetWork);
+                com.ibm.wbimonitor.addin.excel.Forms.KPIs.ShowTheForm(accessor, sheetWork);
 
             }
             catch (Exception e)
@@ -976,7 +976,7 @@ namespace com.ibm.wbimonitor.addin.excel
             {
                 AlertAccess accessor = new AlertAccess(serverConfig);
                 Alerts alerts = new Alerts(applicationObject);
-                com.ibm.wbimonitor.addin.excel.Forms.AlertsView info = com.ibm.wbimonitor.addin.excel.Forms.AlertsView.ShowTheForm(accessor, alerts);
+                com.ibm.wbimonitor.addin.excel.Forms.AlertsView.ShowTheForm(accessor, alerts);
 
             }
             catch (Exception e)
