@@ -169,7 +169,6 @@ namespace com.ibm.wbimonitor.addin.excel.Data
             // succeeded.
             if (responseContent != null && responseContent.IndexOf("<!DOCTYPE html") > -1)//issue72970
             {
-                DataContractJsonSerializer serializerError = new DataContractJsonSerializer(typeof(Error));
                 Logger.Error("Problem getting Model Versions from server.\nServer Message: " + "not wbimonitor site");
                 string message = String.Format(Properties.Resources.Access_getDataProblem, serverConfig.Address,
                         Properties.Resources.AlertsView_unableGetDataServer, "200").Replace("\\n", "\n");
@@ -425,8 +424,7 @@ namespace com.ibm.wbimonitor.addin.excel.Data
             // position is ignored.
             s.Position = 0;
             DataContractJsonSerializer ser = new DataContractJsonSerializer(typeof(AlertViewConfig));
-            AlertViewConfig ds = (AlertViewConfig)ser.ReadObject(s);
-            return ds;
+            return (AlertViewConfig)ser.ReadObject(s);
         }
         internal static Alerts CreateAlertsFromJson(string s)
         {
@@ -443,8 +441,7 @@ namespace com.ibm.wbimonitor.addin.excel.Data
             DataContractJsonSerializer ser = new DataContractJsonSerializer(typeof(Alerts));
             // The direct cast throws InvalidCastException when the deserializer returns another
             // type, unlike the as-casts in AlertAccess, which yield null.
-            Alerts ds = (Alerts)ser.ReadObject(s);
-            return ds;
+            return (Alerts)ser.ReadObject(s);
         }
     }
 }

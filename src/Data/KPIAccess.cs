@@ -98,17 +98,17 @@ namespace com.ibm.wbimonitor.addin.excel.Data
 
 
                 StreamReader reader = new StreamReader(s);
-                String sreponse = reader.ReadToEnd();
+                String response = reader.ReadToEnd();
                
 
                 // The body is read to a string first so it can be tested for an error and then
                 // re-parsed from these UTF-8 bytes, since the server stream can be read only once.
-                MemoryStream stream = new MemoryStream(encoding.GetBytes(sreponse));
+                MemoryStream stream = new MemoryStream(encoding.GetBytes(response));
                 // Error replies are recognised only when the body starts exactly with {"Error;
                 // leading whitespace or another key order falls through to the normal parser.
-                if (sreponse.IndexOf("{\"Error")==0)
+                if (response.IndexOf("{\"Error")==0)
                 {
-                    Logger.Trace(" Response ==>" + sreponse + "<==");
+                    Logger.Trace(" Response ==>" + response + "<==");
                     DataContractJsonSerializer serializerErrors = new DataContractJsonSerializer(typeof(Error));
                     Error error = serializerErrors.ReadObject(stream) as Error;
                     Logger.Error("Problem getting KPI Contexts " + error.error);
@@ -199,13 +199,13 @@ namespace com.ibm.wbimonitor.addin.excel.Data
 
 
                 StreamReader reader = new StreamReader(s);
-                String sreponse = reader.ReadToEnd();
+                String response = reader.ReadToEnd();
                
 
-                MemoryStream stream = new MemoryStream(encoding.GetBytes(sreponse));
-                if (sreponse.IndexOf("{\"Error") == 0)
+                MemoryStream stream = new MemoryStream(encoding.GetBytes(response));
+                if (response.IndexOf("{\"Error") == 0)
                 {
-                    Logger.Trace(" Response ==>" + sreponse + "<==");
+                    Logger.Trace(" Response ==>" + response + "<==");
                     DataContractJsonSerializer serializerErrors = new DataContractJsonSerializer(typeof(Error));
                     Error error = serializerErrors.ReadObject(stream) as Error;
                     Logger.Error("Problem getting KPI definitions " + error.error);
@@ -268,16 +268,16 @@ namespace com.ibm.wbimonitor.addin.excel.Data
                 else
                 {
                     StreamReader reader = new StreamReader(s);
-                    String sresponse = reader.ReadToEnd();
+                    String response = reader.ReadToEnd();
            
 
-                    MemoryStream stream = new MemoryStream(encoding.GetBytes(sresponse));
+                    MemoryStream stream = new MemoryStream(encoding.GetBytes(response));
                     // A server error for one KPI is shown and skipped, so the loop carries on with
                     // the rest and the returned list can be shorter than selectedList. Only a null
                     // stream aborts the whole batch with null.
-                    if (sresponse.IndexOf("{\"Error") == 0)
+                    if (response.IndexOf("{\"Error") == 0)
                     {
-                        Logger.Trace(" Response ==>" + sresponse + "<==");
+                        Logger.Trace(" Response ==>" + response + "<==");
                         DataContractJsonSerializer serializerErrors = new DataContractJsonSerializer(typeof(Error));
                         Error error = serializerErrors.ReadObject(stream) as Error;
                         Logger.Error("Problem with this KPI " + error.error);
@@ -348,13 +348,13 @@ namespace com.ibm.wbimonitor.addin.excel.Data
             {
 
                 StreamReader reader = new StreamReader(s);
-                String sreponse = reader.ReadToEnd();
+                String response = reader.ReadToEnd();
                
               
-                MemoryStream stream = new MemoryStream(encoding.GetBytes(sreponse));
-                if (sreponse.IndexOf("{\"Error") == 0)
+                MemoryStream stream = new MemoryStream(encoding.GetBytes(response));
+                if (response.IndexOf("{\"Error") == 0)
                 {
-                    Logger.Trace(" Response ==>" + sreponse + "<==");
+                    Logger.Trace(" Response ==>" + response + "<==");
                     DataContractJsonSerializer serializerErrors = new DataContractJsonSerializer(typeof(Error));
                     Error error = serializerErrors.ReadObject(stream) as Error;
                     Logger.Error("Problem with this KPI " + kpiDef.kpiName + " with error:" + error.error);

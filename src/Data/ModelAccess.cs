@@ -90,9 +90,9 @@ namespace com.ibm.wbimonitor.addin.excel.Data
                     }
 
                     Logger.Trace("ModelAccess: looking at Model " + model.ModelID);
-                    foreach (Version version2 in model.Versions)
+                    foreach (Version modelVersion in model.Versions)
                     {
-                        version = version2;
+                        version = modelVersion;
                         Logger.Trace("ModelAccess: looking at Model " + version.modelName);
 
                         // Fills version.monitorContexts in place. On a failure the method only
@@ -132,17 +132,17 @@ namespace com.ibm.wbimonitor.addin.excel.Data
                     // NonUriAddress is retried only when it has no scheme, and then only with
                     // https. An address that already names a scheme is not retried, and its
                     // failure is shown as it stands.
-                    String trimReq2 = this.serverConfig.NonUriAddress;
+                    String nonUriAddress = this.serverConfig.NonUriAddress;
 
-                    if (trimReq2 != null && trimReq2.Length > 0 &&
-                        (!trimReq2.StartsWith("http://")) &&
-                        (!trimReq2.StartsWith("https://")))
+                    if (nonUriAddress != null && nonUriAddress.Length > 0 &&
+                        (!nonUriAddress.StartsWith("http://")) &&
+                        (!nonUriAddress.StartsWith("https://")))
                     {
                         // Reset before the second attempt so the status from the first failure
                         // cannot leak into the checks below.
                         retWebStatus = WebExceptionStatus.Success;
                         retHttpStatus = HttpStatusCode.OK;
-                        responseStream = Util.TestServerConnection(new Uri("https://" + trimReq2
+                        responseStream = Util.TestServerConnection(new Uri("https://" + nonUriAddress
                                                     + Constants.REST_MODELS), this.serverConfig.Username,
                                 this.serverConfig.Password, this.serverConfig.Timeout,
                                 out retWebStatus, out retHttpStatus);
@@ -157,7 +157,7 @@ namespace com.ibm.wbimonitor.addin.excel.Data
                         {
                             // The https address is written back only on full success, so later
                             // calls in this class build their URIs from the working scheme.
-                            this.serverConfig.Address = "https://" + trimReq2;
+                            this.serverConfig.Address = "https://" + nonUriAddress;
                         }
                     }
                     else
@@ -188,9 +188,9 @@ namespace com.ibm.wbimonitor.addin.excel.Data
             if (response != null && response.IndexOf("{\"Error") == 0)
             {
                 Logger.Trace(" Response ==>" + response + "<==");
-                DataContractJsonSerializer serializer1 =
+                DataContractJsonSerializer serializerError =
                         new DataContractJsonSerializer(typeof(Error));
-                Error error = serializer1.ReadObject(mem) as Error;
+                Error error = serializerError.ReadObject(mem) as Error;
                 Logger.Error("Problem getting test data.\nServer Message: " + error.error);
                 String message = String.Format(Properties.Resources.Access_getDataProblem,
                                 this.serverConfig.Address, error.error, error.statusCode).Replace("\\n", "\n");
@@ -208,7 +208,7 @@ namespace com.ibm.wbimonitor.addin.excel.Data
                 {
                     DataContractJsonSerializer serializer =
                         new DataContractJsonSerializer(typeof(List<Model>));
-                    List<Model> models = serializer.ReadObject(mem) as List<Model>;
+                    serializer.ReadObject(mem);
                 }
                 catch (Exception)
                 {
@@ -376,9 +376,9 @@ namespace com.ibm.wbimonitor.addin.excel.Data
 
             if (response != null && response.IndexOf("{\"Error") == 0)
             {
-                DataContractJsonSerializer serializer1 =
+                DataContractJsonSerializer serializerError =
                         new DataContractJsonSerializer(typeof(Error));
-                Error error = serializer1.ReadObject(mem) as Error;
+                Error error = serializerError.ReadObject(mem) as Error;
                 Logger.Error("Problem getting Model Versions from server.\nServer Message: " + error.error);
                 String message = String.Format(Properties.Resources.Access_getDataProblem,
                                 serverConfig.Address, error.error, error.statusCode).Replace("\\n", "\n");
@@ -389,8 +389,6 @@ namespace com.ibm.wbimonitor.addin.excel.Data
                 return new List<Model>();
             }else if (response != null && response.IndexOf("<!DOCTYPE html") > -1)
             {
-                DataContractJsonSerializer serializer1 =
-                        new DataContractJsonSerializer(typeof(Error));
                 Logger.Error("Problem getting Model Versions from server.\nServer Message: not wbimonitor site");
                 String message = String.Format(Properties.Resources.Access_getDataProblem,
                                 serverConfig.Address, Properties.Resources.AlertsView_unableGetDataServer, "200").Replace("\\n", "\n");
@@ -463,9 +461,9 @@ namespace com.ibm.wbimonitor.addin.excel.Data
             if (response != null && response.IndexOf("{\"Error") == 0)
             {
                 Logger.Trace(" Response ==>" + response + "<==");
-                DataContractJsonSerializer serializer1 =
+                DataContractJsonSerializer serializerError =
                         new DataContractJsonSerializer(typeof(Error));
-                Error error = serializer1.ReadObject(mem) as Error;
+                Error error = serializerError.ReadObject(mem) as Error;
                 Logger.Error("Problem getting Monitor Contexts from server.\nServer Message: " + error.error);
                 String message = String.Format(Properties.Resources.Access_getDataProblem,
                                 serverConfig.Address, error.error, error.statusCode).Replace("\\n", "\n");
@@ -531,9 +529,9 @@ namespace com.ibm.wbimonitor.addin.excel.Data
             if (response != null && response.IndexOf("{\"Error") == 0)
             {
                 Logger.Trace(" Response ==>" + response + "<==");
-                DataContractJsonSerializer serializer1 =
+                DataContractJsonSerializer serializerError =
                         new DataContractJsonSerializer(typeof(Error));
-                Error error = serializer1.ReadObject(mem) as Error;
+                Error error = serializerError.ReadObject(mem) as Error;
                 Logger.Error("Problem getting Monitor Context Metrics from server.\nServer Message: " + error.error);
                 String message = String.Format(Properties.Resources.Access_getDataProblem,
                                 serverConfig.Address, error.error, error.statusCode).Replace("\\n", "\n");
@@ -632,9 +630,9 @@ namespace com.ibm.wbimonitor.addin.excel.Data
             if (response != null && response.IndexOf("{\"Error") == 0)
             {
                 Logger.Trace(" Response ==>" + response + "<==");
-                DataContractJsonSerializer serializer1 =
+                DataContractJsonSerializer serializerError =
                         new DataContractJsonSerializer(typeof(Error));
-                Error error = serializer1.ReadObject(mem) as Error;
+                Error error = serializerError.ReadObject(mem) as Error;
                 Logger.Error("Problem getting test data " + error.error);
                 String message = String.Format(Properties.Resources.Access_getDataProblem,
                                 serverConfig.Address, error.error, error.statusCode).Replace("\\n", "\n");

@@ -24,12 +24,11 @@ namespace com.ibm.wbimonitor.addin.excel.Data
          MemoryStream stream = new MemoryStream();
          // The serializer is built from the runtime type, so members of a derived type are written
          // without being declared as known types.
-         DataContractJsonSerializer x = new DataContractJsonSerializer(o.GetType());
-         x.WriteObject(stream, o);
+         DataContractJsonSerializer serializer = new DataContractJsonSerializer(o.GetType());
+         serializer.WriteObject(stream, o);
          stream.Position = 0; // must be rewound to read from it
-         StreamReader s = new StreamReader(stream);
-         String str = s.ReadToEnd();
-         return str;
+         StreamReader reader = new StreamReader(stream);
+         return reader.ReadToEnd();
       }
 
       /** 
