@@ -85,15 +85,15 @@ namespace com.ibm.wbimonitor.addin.excel.Data
                     data = data.Substring(1, data.Length-1);
                 }
                 
-                string[] parser = data.Split(' ');
-                if (parser != null && parser.Length == 4)
+                string[] parts = data.Split(' ');
+                if (parts != null && parts.Length == 4)
                 {
                     try
                     {
-                        days = int.Parse(parser[0]);
-                        hours = int.Parse(parser[1]);
-                        minutes = int.Parse(parser[2]);
-                        seconds = int.Parse(parser[3]);
+                        days = int.Parse(parts[0]);
+                        hours = int.Parse(parts[1]);
+                        minutes = int.Parse(parts[2]);
+                        seconds = int.Parse(parts[3]);
                         // A zero duration is never kept negative, so "-0 0 0 0" equals "0 0 0 0".
                         if (days + hours + minutes + seconds == 0)
                         {
@@ -280,13 +280,13 @@ namespace com.ibm.wbimonitor.addin.excel.Data
             duration = duration.Replace("M", " ");
             duration = duration.Replace("S", string.Empty);
 
-            string[] parser = duration.Split(' ');
-            if (parser != null && parser.Length == 4)
+            string[] parts = duration.Split(' ');
+            if (parts != null && parts.Length == 4)
             {
-                day = parser[0];
-                hour = parser[1];
-                minute = parser[2];
-                second = parser[3];
+                day = parts[0];
+                hour = parts[1];
+                minute = parts[2];
+                second = parts[3];
             }
             return DurationStruct.getDurationInternalString(negative, day, hour, minute, second);
         }
@@ -315,15 +315,15 @@ namespace com.ibm.wbimonitor.addin.excel.Data
                 {
                     value = value.Substring(1, value.Length - 1);
                 }
-                string[] parser = value.Split(' ');
-                if (parser != null && parser.Length == 4)
+                string[] parts = value.Split(' ');
+                if (parts != null && parts.Length == 4)
                 {
                     try
                     {
-                        int.Parse(parser[0]);
-                        int.Parse(parser[1]);
-                        int.Parse(parser[2]);
-                        int.Parse(parser[3]);
+                        int.Parse(parts[0]);
+                        int.Parse(parts[1]);
+                        int.Parse(parts[2]);
+                        int.Parse(parts[3]);
                         valid = true;
                     }
                     catch

@@ -12,12 +12,8 @@ namespace com.ibm.wbimonitor.addin.excel.Data
         public String filterMetricid;
         [DataMember(Name = "Filter Metric Name")]
         public String filterMetricName;
-        /// <summary>
-        /// The key says metric type while the field name says filter id; the key is what binds to
-        /// the data.
-        /// </summary>
         [DataMember(Name = "Filter Metric Type")]
-        public String filterMetricFilterid;
+        public String filterMetricType;
         [DataMember(Name = "Filter Operator")]
         public String filterOperator;
         /// <summary>

@@ -63,7 +63,7 @@ namespace com.ibm.wbimonitor.addin.excel.Data {
         [DataMember(Name = "Permission")]
         public string Permission;
         [DataMember(Name = "Alert Subscription Array")]
-        public List<Subscription> userList;
+        public List<Subscription> subscriptionList;
         [DataMember(Name = "TriggerArray")]
         public List<Trigger> triggerList;
 
@@ -386,6 +386,6 @@ namespace com.ibm.wbimonitor.addin.excel.Data {
 		[DataMember(Name = "KPI Context ID")]
 		public string kpiContextid;
 		[DataMember(Name = "KPI Context Name")]
-        public string kpiName;
+        public string kpiContextName;
 	}
 }

@@ -166,7 +166,7 @@ namespace com.ibm.wbimonitor.addin.excel.Forms
             }
             foreach (KPIContextVersion context in version.kpiContexts)
             {
-                TreeNode contextNode = treeAvailable.Nodes.Add(context.kpiName);
+                TreeNode contextNode = treeAvailable.Nodes.Add(context.kpiContextName);
                 foreach (KPIDefinition kpi in kpis)
                 {
                     if (context.kpiContextid.Equals(kpi.kpiContextid) && contextNode.Nodes.Find(kpi.kpiid, false).Length == 0)
