@@ -131,7 +131,7 @@ namespace AddinTests
             {
                 form.radioUpdate.Checked = true;
                 form.comboTables.SelectedItem = "Renamed";
-                Assert.Contains(form.listToList.Items.Cast<DisplayName>(), dn => dn.type == "USER" && dn.displayName == "Note");
+                Assert.Contains(form.listToList.Items.Cast<DisplayName>(), dn => dn.type == Constants.USER_COLUMN && dn.displayName == "Note");
                 form.listToList.ClearSelected();
                 form.listToList.SelectedItem = Item(form.listToList.Items, "Amount");
                 form.buttonRemove_Click(null, null);

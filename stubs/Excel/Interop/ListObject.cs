@@ -132,8 +132,7 @@ namespace Microsoft.Office.Interop.Excel
                 while (names.Contains("Column" + k)) k++;
                 t.ws.Shift(t.r1, t.c1 + p - 1, t.Bottom, Worksheet.MaxCol - 1, 0, 1, t);
                 t.c2++;
-                var column = new ListColumn(t, p) { Name = "Column" + k };
-                return column;
+                return new ListColumn(t, p) { Name = "Column" + k };
             }
         }
 

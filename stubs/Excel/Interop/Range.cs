@@ -34,7 +34,7 @@ namespace Microsoft.Office.Interop.Excel
         public dynamic this[object RowIndex, object ColumnIndex]
         {
             get => At(RowIndex, ColumnIndex);
-            set => At(RowIndex, ColumnIndex).Value2 = (object)value;
+            set => At(RowIndex, ColumnIndex).Value2 = value;
         }
 
         Range At(object row, object column)
